@@ -1,0 +1,41 @@
+using Assets.Scripts.Player.Bases;
+using Assets.Scripts.System.Constants;
+using Assets.Scripts.System.Constants.Enums;
+using JetBrains.Annotations;
+using UnityEngine;
+
+namespace Assets.Scripts.Player.Anchors
+{
+    /// <summary>
+    /// Marks the player's lower-right anchor. Only one should exist, and each extra one logs an
+    /// error.
+    /// </summary>
+    [UsedImplicitly]
+    public sealed class PlayerLowerRightAnchor : PlayerAnchorBase
+    {
+        private static int playerLowerLeftAnchorCount;
+
+        private Anchors anchor;
+
+        #region PROPERTIES
+
+        private Anchors Anchor { get { return anchor; } }
+
+        #endregion
+
+        protected override void MBBAwake()
+        {
+            base.MBBAwake();
+
+            anchor = Anchors.LowerRight;
+            // This counter is separate from the lower-left anchor's counter despite its name. It
+            // is static and never decreases, so recreated anchors count as extras.
+            playerLowerLeftAnchorCount++;
+
+            if (playerLowerLeftAnchorCount > 1 && DebugSwitches.LevelAllows(DebugLevel.Error))
+            {
+                Debug.LogError("TOO MANY " + this.GetType() + "! FOUND " + playerLowerLeftAnchorCount);
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Assets.Scripts.System.Events.Bases;
+using Assets.Scripts.System.Loops;
+using Assets.Scripts.System.Managers;
+using UnityEngine;
+
+namespace Assets.Scripts.System.Events.Input
+{
+    public sealed class OnKeyDown : KeyInputEventBase
+    {
+        /// <summary>
+        /// Assigned after the base constructor runs, so this value wins.
+        /// </summary>
+        public OnKeyDown(InputManager.KeyInput sender) : base(sender)
+        {
+            Sender = sender;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Assets.Scripts.System.Bases;
+
+namespace Assets.Scripts.System
+{
+  /// <summary>
+  /// Has no members of its own; all behaviour comes from MonoBehaviourBase.
+  /// </summary>
+  public sealed class GameTime : MonoBehaviourBase
+  {
+  }
+}
