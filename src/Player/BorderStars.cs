@@ -29,7 +29,7 @@ namespace Assets.Scripts.Player
 
 		[SerializeField]
 		[UsedImplicitly]
-		private Anchors initialAnchor;
+		private System.Constants.Enums.Anchors initialAnchor;
 
 		[Range(.1f, 5)]
 		[UsedImplicitly]
@@ -261,28 +261,28 @@ namespace Assets.Scripts.Player
 
 			switch (initialAnchor)
 			{
-				case Anchors.LowerLeft:
+				case System.Constants.Enums.Anchors.LowerLeft:
 					anchorStartsAt = 0;
 				break;
-				case Anchors.MiddleLeft:
+				case System.Constants.Enums.Anchors.MiddleLeft:
 					anchorStartsAt = 1;
 				break;
-				case Anchors.TopLeft:
+				case System.Constants.Enums.Anchors.TopLeft:
 					anchorStartsAt = 2;
 				break;
-				case Anchors.TopMiddle:
+				case System.Constants.Enums.Anchors.TopMiddle:
 					anchorStartsAt = 3;
 				break;
-				case Anchors.TopRight:
+				case System.Constants.Enums.Anchors.TopRight:
 					anchorStartsAt = 4;
 				break;
-				case Anchors.MiddleRight:
+				case System.Constants.Enums.Anchors.MiddleRight:
 					anchorStartsAt = 5;
 				break;
-				case Anchors.LowerRight:
+				case System.Constants.Enums.Anchors.LowerRight:
 					anchorStartsAt = 6;
 				break;
-				case Anchors.LowerMiddle:
+				case System.Constants.Enums.Anchors.LowerMiddle:
 					anchorStartsAt = 7;
 				break;
 				default:

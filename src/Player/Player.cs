@@ -8,7 +8,7 @@ using Assets.Scripts.System.Constants.Enums;
 using Assets.Scripts.System.Events.Player;
 using Assets.Scripts.System.Extensions;
 using Assets.Scripts.System.Managers;
-using Assets.Scripts.System.DalvoVel.Monitors;
+using Assets.Scripts.System.SSUtils.Monitors;
 using JetBrains.Annotations;
 using UnityEngine;
 

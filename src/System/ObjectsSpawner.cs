@@ -150,7 +150,7 @@ namespace Assets.Scripts.System {
         /// </summary>
         private void SetupObjectCreator() {
             objectCreator = new TaskQueue(QueueTypes.Reusable);
-            TaskManager.TaskManager.AddQueue(objectCreator);
+            TaskManager.AddQueue(objectCreator);
 
             objectCreator =
                 objectCreator.WaitFor(CreationDelay).Then(delegate {

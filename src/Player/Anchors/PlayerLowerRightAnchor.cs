@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.Player.Anchors
 {
+    using Anchors = Assets.Scripts.System.Constants.Enums.Anchors;
     /// <summary>
     /// Marks the player's lower-right anchor. Only one should exist, and each extra one logs an
     /// error.

@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.Player.Bases
 {
+	using Anchors = Assets.Scripts.System.Constants.Enums.Anchors;
 	/// <summary>
 	/// Places this object at one of eight fixed border positions plus Offset, and sets up a
 	/// PlayerPiece on it as movable but not resizable.

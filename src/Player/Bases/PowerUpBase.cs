@@ -207,7 +207,7 @@ namespace Assets.Scripts.Player.Bases
 			currentMovementDuration = UnityEngine.Random.Range(1.1f, 2f) * initialMovementDuration;
 			// The new start lies between the two start points and 20 to 100 units away from the
 			// current position.
-			initialPosition = SSUtils.SSRandom.XYPointBetweenTwoPointsWithAtLeastThisDistanceFromPoint(MinStartPoint.position,
+			initialPosition = System.SSUtils.SSRandom.XYPointBetweenTwoPointsWithAtLeastThisDistanceFromPoint(MinStartPoint.position,
 				MaxStartPoint.position,
 				transform.position, UnityEngine.Random.Range(20f, 100f));
 

@@ -14,7 +14,6 @@ using Assets.Scripts.System.SSUtils;
 using JetBrains.Annotations;
 using UnityEngine;
 using KeyCode = Assets.Scripts.System.Constants.Enums.KeyCode;
-using MasterAudio = DarkTonic.MasterAudio.MasterAudio;
 
 #endregion
 

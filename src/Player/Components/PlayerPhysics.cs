@@ -8,7 +8,6 @@ namespace Assets.Scripts.Player.Components
     using Assets.Scripts.System.Events.Player;
     using Assets.Scripts.System.Managers;
     using Assets.Scripts.System.Managers.TaskManager;
-    using StandardEventsTypesToListen = Assets.Scripts.System.Bases.MonoBehaviourBase.StandardEventsTypesToListen;
 
     /// <summary>
     /// Handles hits, bombing and immortality. A harmful hit only counts after a short delay, so

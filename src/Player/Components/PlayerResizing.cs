@@ -157,7 +157,7 @@ namespace Assets.Scripts.Player.Components
 
         private void OnPlayerCollectedPowerUpHandler( OnPlayerCollectedPowerup e )
         {
-            if( e.PowerupType == PowerupType.MagicPill )
+            if( e.PowerupType == Assets.Scripts.Player.Bases.PowerUpTypes.Shrinker )
             {
                 // Pill time stacks but is capped, so with the default cap of 7, a 5 second pill
                 // taken with 4 seconds left gives 7, not 9.

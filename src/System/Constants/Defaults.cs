@@ -8,6 +8,6 @@ namespace Assets.Scripts.System.Constants
 		/// A dead zone of zero means any non-zero axis value counts as input.
 		/// </summary>
 		public static readonly float DefaultDeadZone = 0;
-		public static readonly Enums.ScreenType InitialScreenType = Enums.ScreenType.Title;
+		public static readonly Enums.ScreenType InitialScreenType = Enums.ScreenType.Intro;
 	}
 }

@@ -115,13 +115,13 @@ namespace Assets.Scripts.System.Constants
 			/// These paths are static readonly rather than const because they are built by a method
 			/// call at type initialization.
 			/// </summary>
-			public static readonly string ButtonsParent = SSStringUtils.Path.MakePath(ObjectNames.GUICamera, "/GUI/Buttons");
-			public static readonly string ReturnButton = SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ReturnButton);
+			public static readonly string ButtonsParent = SSUtils.SSStringUtils.Path.MakePath(ObjectNames.GUICamera, "/GUI/Buttons");
+			public static readonly string ReturnButton = SSUtils.SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ReturnButton);
 
-			public static readonly string ArrowRightButton = SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowRightButton);
-			public static readonly string ArrowUpButton = SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowUpButton);
-			public static readonly string ArrowLeftButton = SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowLeftButton);
-			public static readonly string ArrowDownButton = SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowDownButton);
+			public static readonly string ArrowRightButton = SSUtils.SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowRightButton);
+			public static readonly string ArrowUpButton = SSUtils.SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowUpButton);
+			public static readonly string ArrowLeftButton = SSUtils.SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowLeftButton);
+			public static readonly string ArrowDownButton = SSUtils.SSStringUtils.Path.MakePath(ButtonsParent, ObjectNames.ArrowDownButton);
 		}
 
 		public static class AudioGroups

@@ -10,6 +10,7 @@ using Assets.Scripts.System.SSUtils;
 using JetBrains.Annotations;
 using UnityEngine;
 using KeyCode = Assets.Scripts.System.Constants.Enums.KeyCode;
+using Enums = Assets.Scripts.System.Constants.Enums;
 
 namespace Assets.Scripts.System.EventHandlers
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Constants = Assets.Scripts.System.Constants.SizesAndOffsets;
+using SAO = Assets.Scripts.System.Constants.SizesAndOffsets;
 
 namespace Assets.Scripts.System.SSUtils
 {
@@ -11,10 +11,10 @@ namespace Assets.Scripts.System.SSUtils
         /// </summary>
         public static Vector3 PositionInsideTheScreenWithFixedDepth(float z)
         {
-            float minX = Constants.MinCoordinateX;
-            float maxX = Constants.MaxCoordinateX;
-            float minY = Constants.MinCoordinateY;
-            float maxY = Constants.MaxCoordinateY;
+            float minX = SAO.MinCoordinateX;
+            float maxX = SAO.MaxCoordinateX;
+            float minY = SAO.MinCoordinateY;
+            float maxY = SAO.MaxCoordinateY;
             float x = Random.Range(minX, maxX);
             float y = Random.Range(minY, maxY);
             return new Vector3(x, y, z);

@@ -13,7 +13,6 @@ namespace Assets.Scripts.Player.Components.PlayerMovement
     using UnityEngine;
     using Bases;
     using Assets.Scripts.System.SSUtils;
-    using StandardEventsTypesToListen = Assets.Scripts.System.Bases.MonoBehaviourBase.StandardEventsTypesToListen;
     using KeyCode = Assets.Scripts.System.Constants.Enums.KeyCode;
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace Assets.Scripts.System.Events.Bases
 		/// <summary>
 		/// Click events default to the left mouse button until ClickType is set.
 		/// </summary>
-		protected ClickEventBase(InputManager.PointerInput sender)
+		protected ClickEventBase(Managers.InputManager.PointerInput sender)
 		{
 			Sender = sender;
 			ClickType = KeyCode.LeftMouse;
@@ -24,6 +24,6 @@ namespace Assets.Scripts.System.Events.Bases
 		/// <summary>
 		/// Hides GameEventBase.Sender, so access through the base type reads a different property.
 		/// </summary>
-		public InputManager.PointerInput Sender { get; set; }
+		public Managers.InputManager.PointerInput Sender { get; set; }
 	}
 }

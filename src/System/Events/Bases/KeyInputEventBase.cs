@@ -5,12 +5,12 @@ namespace Assets.Scripts.System.Events.Bases
 {
 	public abstract class KeyInputEventBase : InputEventBase
 	{
-		public KeyInputEventBase(InputManager.KeyInput sender)
+		public KeyInputEventBase(Managers.InputManager.KeyInput sender)
 		{
 			// Hides the base Sender with a KeyInput typed one.
 			Sender = sender;
 		}
 
-		public InputManager.KeyInput Sender { get; set; }
+		public Managers.InputManager.KeyInput Sender { get; set; }
 	}
 }

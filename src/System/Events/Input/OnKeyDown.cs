@@ -10,7 +10,7 @@ namespace Assets.Scripts.System.Events.Input
         /// <summary>
         /// Assigned after the base constructor runs, so this value wins.
         /// </summary>
-        public OnKeyDown(InputManager.KeyInput sender) : base(sender)
+        public OnKeyDown(Managers.InputManager.KeyInput sender) : base(sender)
         {
             Sender = sender;
         }

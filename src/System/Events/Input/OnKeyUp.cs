@@ -9,7 +9,7 @@ namespace Assets.Scripts.System.Events.Input
         /// <summary>
         /// Assigned after the base constructor runs, so this value wins.
         /// </summary>
-        public OnKeyUp(InputManager.KeyInput sender) : base(sender)
+        public OnKeyUp(Managers.InputManager.KeyInput sender) : base(sender)
         {
             Sender = sender;
         }

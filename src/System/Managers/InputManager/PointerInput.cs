@@ -8,6 +8,7 @@ using Assets.Scripts.System.SSUtils;
 using JetBrains.Annotations;
 using UnityEngine;
 using KeyCode = Assets.Scripts.System.Constants.Enums.KeyCode;
+using Camera = UnityEngine.Camera;
 
 namespace Assets.Scripts.System.Managers.InputManager
 {
@@ -64,7 +65,7 @@ namespace Assets.Scripts.System.Managers.InputManager
         {
             // Outside the camera's rendering area neither the object under the cursor nor the
             // mouse state is updated.
-            if (!SSRenderingUtils.PointIsIn.CameraRenderingArea(CurrentCursorPosition, mainCamera))
+            if (!SSUtils.SSRenderingUtils.PointIsIn.CameraRenderingArea(CurrentCursorPosition, mainCamera))
             {
                 return;
             }

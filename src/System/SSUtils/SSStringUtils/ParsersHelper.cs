@@ -1,6 +1,6 @@
 using System.Linq;
 using UnityEngine;
-using Constants = Assets.Scripts.System.Constants.GlobalDebugSwitches;
+using GDS = Assets.Scripts.System.Constants.GlobalDebugSwitches;
 
 namespace Assets.Scripts.System.SSUtils.SSStringUtils
 {
@@ -29,7 +29,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
             // switch is on.
             if (line.Contains('\r'))
             {
-                if (Constants.DebugErrorsEnabled)
+                if (GDS.DebugErrorsEnabled)
                 {
                     Debug.LogError("ItemsDescriptions txt file contains windows line endings! This is game breaking and should be fixed!");
                 }

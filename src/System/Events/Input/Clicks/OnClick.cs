@@ -9,11 +9,11 @@ namespace Assets.Scripts.System.Events.Input.Clicks
         /// <summary>
         /// Private setter: the pointer cannot be replaced after construction.
         /// </summary>
-        public OnClick(InputManager.PointerInput sender)
+        public OnClick(Managers.InputManager.PointerInput sender)
         {
             Sender = sender;
         }
 
-        public InputManager.PointerInput Sender { get; private set; }
+        public Managers.InputManager.PointerInput Sender { get; private set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Assets.Scripts.System.Events.Input.Clicks
         /// <summary>
         /// This assignment runs after the base constructor, so its value is the one handlers see.
         /// </summary>
-        public OnClickDown(InputManager.PointerInput sender) : base(sender)
+        public OnClickDown(Managers.InputManager.PointerInput sender) : base(sender)
         {
             Sender = sender;
         }

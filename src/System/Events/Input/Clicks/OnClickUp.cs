@@ -8,7 +8,7 @@ namespace Assets.Scripts.System.Events.Input.Clicks
         /// <summary>
         /// Assigned after the base constructor runs, so this value wins.
         /// </summary>
-        public OnClickUp(InputManager.PointerInput sender) : base(sender)
+        public OnClickUp(Managers.InputManager.PointerInput sender) : base(sender)
         {
             Sender = sender;
         }

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Enemy
+{
+    public enum EnemyFaceType
+    {
+        Normal,
+        Happy,
+        Sad,
+        Hit
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Player.Bases
+{
+	public enum PowerUpTypes
+	{
+		Bomb,
+		HealingDye,
+		Shrinker,
+		UltimateDye
+	}
+}
