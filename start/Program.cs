@@ -150,6 +150,7 @@ namespace Start
             foreach (var member in e.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance))
             {
                 object value;
+                if (member.Name == "Sender" && e is AnonymousGameEventBase) continue;
                 if (member is FieldInfo f) value = f.GetValue(e);
                 else if (member is PropertyInfo p && p.GetIndexParameters().Length == 0 && p.CanRead) value = p.GetValue(e);
                 else continue;
