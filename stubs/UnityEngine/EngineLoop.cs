@@ -65,10 +65,25 @@ namespace UnityEngine
             }
         }
 
+        // The active objects of the scene, parents before children.
+        private static List<GameObject> ActiveObjects()
+        {
+            var found = new List<GameObject>();
+            var stack = new Stack<Transform>();
+            for (var i = Roots.Count - 1; i >= 0; i--) stack.Push(Roots[i].transform);
+            while (stack.Count > 0)
+            {
+                var t = stack.Pop();
+                if (!t.go.isActive || t.go.isDestroyed) continue;
+                found.Add(t.go);
+                for (var i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
+            }
+            return found;
+        }
+
         internal static IEnumerable<Object> FindObjectsOfType(Type type)
         {
-            return SceneObjects().Where(go => go.activeInHierarchy)
-                                 .SelectMany(go => go.components.Where(c => !c.isDestroyed && type.IsInstanceOfType(c)));
+            return ActiveObjects().SelectMany(go => go.components.Where(c => !c.isDestroyed && type.IsInstanceOfType(c)));
         }
 
         // Awake and OnEnable for every active object of the scene, then the Start pass.
@@ -200,8 +215,7 @@ namespace UnityEngine
 
         private static void Broadcast(string name)
         {
-            var receivers = SceneObjects().Where(go => go.activeInHierarchy)
-                                          .SelectMany(go => go.components.OfType<MonoBehaviour>())
+            var receivers = ActiveObjects().SelectMany(go => go.components.OfType<MonoBehaviour>())
                                           .Where(mb => mb.started && FindMessage(mb.GetType(), name) != null)
                                           .ToList();
             foreach (var mb in receivers)
@@ -233,7 +247,7 @@ namespace UnityEngine
         public static void Quit()
         {
             QuitRequested = true;
-            foreach (var mb in SceneObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var mb in ActiveObjects().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
             {
                 if (mb.awoken) Send(mb, "OnApplicationQuit");
             }

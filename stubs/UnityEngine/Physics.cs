@@ -213,12 +213,13 @@ namespace UnityEngine
             }
 
             var colliders = EngineLoop.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(Live).ToList();
+            var boxes = colliders.Select(c => c.bounds).ToList();
             var touching = new HashSet<(Collider, Collider)>();
             for (var i = 0; i < colliders.Count; i++)
             {
                 for (var j = i + 1; j < colliders.Count; j++)
                 {
-                    if (Interacts(colliders[i], colliders[j]) && Overlap(colliders[i], colliders[j]))
+                    if (BoxesOverlap(boxes[i], boxes[j]) && Interacts(colliders[i], colliders[j]) && Overlap(colliders[i], colliders[j]))
                     {
                         touching.Add(Key(colliders[i], colliders[j]));
                     }
@@ -269,7 +270,11 @@ namespace UnityEngine
             }
             if (sa != null) return SphereBox(sa, b.bounds);
             if (sb != null) return SphereBox(sb, a.bounds);
-            Bounds x = a.bounds, y = b.bounds;
+            return BoxesOverlap(a.bounds, b.bounds);
+        }
+
+        private static bool BoxesOverlap(Bounds x, Bounds y)
+        {
             for (var k = 0; k < 3; k++)
             {
                 if (x.max[k] < y.min[k] || y.max[k] < x.min[k]) return false;
