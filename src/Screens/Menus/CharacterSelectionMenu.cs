@@ -30,12 +30,13 @@ namespace Assets.Scripts.Screens.Menus
 
             protected override void MBBAwake()
             {
-                base.MBBAwake();
-
-                // Index 1 is the Yellow item in the name order, so it is selected first.
+                // Index 1 is the Yellow item in the name order, so it is selected first: set
+                // before base.MBBAwake, whose Init selects the initial item.
                 InitialMenuItemIndex = 1;
                 // The colour selection persists between screen visits.
                 ResetOnScreenChange = false;
+
+                base.MBBAwake();
             }
 
             protected override void SetupSpecificActions()
