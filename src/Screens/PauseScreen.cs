@@ -36,7 +36,8 @@ namespace Assets.Scripts.Screens
     {
       get
       {
-        return StandardEventsTypesToListen.GameOver | StandardEventsTypesToListen.GameStart;
+        return StandardEventsTypesToListen.GameOver | StandardEventsTypesToListen.GameStart
+          | StandardEventsTypesToListen.ScreenChange;
       }
     }
 
