@@ -20,8 +20,7 @@ namespace Assets.Scripts.Player.Components
         }
 
         /// <summary>
-        /// This counter is shared across all bombs. It only stays correct if every enable is paired
-        /// with a disable.
+        /// This counter is shared across all bombs; enabling a bomb already shown leaves it alone.
         /// </summary>
         public static int TotalDisabledBombs { get; private set; }
 
@@ -33,6 +32,7 @@ namespace Assets.Scripts.Player.Components
 
         public void EnableBomb()
         {
+            if( BorderStars.gameObject.activeSelf ) return;
             BorderStars.gameObject.SetActive( true );
             TotalDisabledBombs--;
         }
