@@ -181,8 +181,10 @@ namespace Start
                 if (sprite != null)
                 {
                     var s = Vector3.Scale(go.transform.lossyScale, sprite.scale);
+                    var angle = (go.transform.eulerAngles.z % 360).ToString("0.#", CultureInfo.InvariantCulture);
                     Say(where + " sprite " + (sprite.spriteName ?? go.name) + " " + Colour(sprite.color)
-                        + string.Format(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", s.x, s.y));
+                        + string.Format(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", s.x, s.y)
+                        + (angle == "0" || angle == "-0" ? "" : " angle " + angle));
                 }
             }
         }
