@@ -54,7 +54,7 @@ namespace Tests
         {
             var output = Run(ToPlay, "wait 3", "down Shrink", "wait 1", "show", "press Cancel", "up Shrink", "wait 1",
                              "press Vertical -1", "press Action", "wait 1.1", "show");
-            Assert.Contains("PlayerPurple/PlayerPurple (320, 40) sprite PlayerPurple rgba(255,255,255,255) scale (0.5, 1)", output);
+            Assert.Contains("PlayerYellow/PlayerYellow (320, 40) sprite PlayerYellow rgba(255,255,255,255) scale (0.5, 1)", output);
             Assert.Matches("CurrentTime .* text \"00:0[45]\"", output);
             var retried = After(After(output, "CurrentScreen=Pause PreviousScreen=PlayArea"), "event OnGameStart");
             Assert.Contains("event OnPlayerBombBegin BombRadius=800 InitialBomb=True", retried);
@@ -63,7 +63,7 @@ namespace Tests
             Assert.Contains("event OnPlayerManaChange ManaPercentageRemaining=100", retried);
             retried = After(retried, "event OnScreenChange CurrentScreen=PlayArea PreviousScreen=Pause");
             Assert.Contains("[MasterAudio] PlaySoundAndForget RainbowRush", retried);
-            Assert.Contains("PlayerPurple/PlayerPurple (320, 40) sprite PlayerPurple rgba(255,255,255,255) scale (1, 1)", retried);
+            Assert.Contains("PlayerYellow/PlayerYellow (320, 40) sprite PlayerYellow rgba(255,255,255,255) scale (1, 1)", retried);
             Assert.Matches("CurrentTime .* text \"00:0[01]\"", retried);
         }
 

@@ -9,7 +9,7 @@ namespace Tests
     // player, played with the purple player from its start at (320, 40).
     public class PlayerControlsTests
     {
-        private const string Player = "PlayAreaRoot/PlayerRig/PlayerPurple/PlayerPurple";
+        private const string Player = "PlayAreaRoot/PlayerRig/PlayerYellow/PlayerYellow";
 
         private static string Play(params string[] commands)
         {
@@ -140,8 +140,8 @@ namespace Tests
             Assert.Equal(366, x);
             Assert.Contains("scale (0.5, 1)", Lines(show, "PlayAreaRoot/PlayerRig/Background").Single());
             Assert.Equal(x, X(show, "PlayAreaRoot/PlayerRig/Background"));
-            var face = show.Split('\n').Single(l => l.StartsWith("  " + Player + "/PlayerPurple/"));
-            Assert.Matches(@"/Half \(366, 58\) sprite PlayerPurple_\w+Face_50p", face);
+            var face = show.Split('\n').Single(l => l.StartsWith("  " + Player + "/PlayerYellow/"));
+            Assert.Matches(@"/Half \(366, 58\) sprite PlayerYellow_\w+Face_50p", face);
             Assert.InRange((X(show, "PlayAreaRoot/PlayerRig/ManaBar/L") + X(show, "PlayAreaRoot/PlayerRig/ManaBar/R")) / 2, x - 1, x + 1);
             foreach (var ring in new[] { 1, 2, 3, 4 })
             {
