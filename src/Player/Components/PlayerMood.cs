@@ -299,10 +299,11 @@ namespace Assets.Scripts.Player.Components
         }
 
         /// <summary>
-        /// Sad and Dead are not cleared here. Sad follows only the low-HP events.
+        /// Sad is not cleared here. Sad follows only the low-HP events.
         /// </summary>
         void SetInitialFace()
         {
+            Player.CurrentPlayerState &= ~System.Constants.Enums.PlayerStates.Dead;
             Player.CurrentPlayerState &= ~System.Constants.Enums.PlayerStates.Happy;
             Player.CurrentPlayerState &= ~System.Constants.Enums.PlayerStates.UltimateHappy;
             Player.CurrentPlayerState &= ~System.Constants.Enums.PlayerStates.Boost;
@@ -335,7 +336,6 @@ namespace Assets.Scripts.Player.Components
             _temporaryHappyFlagRemoverTask.PauseCurrentStep();
 
             // The whole state is replaced rather than OR-ed, so every other mood flag is dropped.
-            // The next SetInitialFace does not clear Dead.
             Player.CurrentPlayerState = System.Constants.Enums.PlayerStates.Dead;
             
             System.Managers.EventsManager.Raise(PlayerOnMoodChange);
