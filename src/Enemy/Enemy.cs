@@ -111,7 +111,9 @@ namespace Assets.Scripts.Enemy
                 enemyStarter = new TaskQueue(QueueTypes.Reusable);
                 enemyStarter = enemyStarter.Run(() =>
                                                     {
-                                                        transform.position = SSRandom.Vector3(MinStartPoint.position, MaxStartPoint.position);
+                                                        // The spawner has placed the enemy in its row: only its height and depth are drawn.
+                                                        var start = SSRandom.Vector3(MinStartPoint.position, MaxStartPoint.position);
+                                                        transform.position = new Vector3(transform.position.x, start.y, start.z);
                                                         InitialPosition = transform.position;
                                                         isActive = true;
                                                         gameObject.SetActive(true);
