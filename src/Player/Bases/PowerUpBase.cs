@@ -220,8 +220,8 @@ namespace Assets.Scripts.Player.Bases
 		}
 
 		/// <summary>
-		/// Built once and reused through Restart. WaitFor and ThenWaitFor arguments are read here
-		/// when the queue is built, not on each restart.
+		/// Built once and reused through Restart. A ThenWaitFor argument is read here when the queue
+		/// is built; the delays waited through WaitUntil are read anew on each restart.
 		/// </summary>
 		private void SetupThePowerUpsController()
 		{
@@ -230,7 +230,7 @@ namespace Assets.Scripts.Player.Bases
 			TaskManager.AddQueue(powerUpControlTask);
 
 			powerUpControlTask
-				.WaitFor(FirstTimeSpawnedSinceLastGameStart ? InitialDelay : 0)
+				.WaitUntil(t => t >= (FirstTimeSpawnedSinceLastGameStart ? InitialDelay : 0))
 				.Then(
 					() =>
 					{
@@ -252,7 +252,7 @@ namespace Assets.Scripts.Player.Bases
 					{
 						TrailParticlesPlay(true);
 					})
-				.WaitFor(delayToBeginMoving)
+				.WaitUntil(t => t >= delayToBeginMoving)
 				.WaitUntil(
 					t =>
 					{
@@ -369,7 +369,9 @@ namespace Assets.Scripts.Player.Bases
 		{
 			base.OnParentScreenActivates();
 
-			powerUpControlTask.ResumeCurrentStep();
+			// A power-up sent back to its pool by a new game stays paused until it is spawned again.
+			if (!Pool.Contains(this))
+				powerUpControlTask.ResumeCurrentStep();
 		}
 
 		protected override void OnParentScreenDeactivates()
