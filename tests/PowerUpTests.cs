@@ -138,6 +138,7 @@ namespace Tests
             Assert.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (1, 1)", shows[1]);
             Assert.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (0.5, 1)", shows[2]);
             Assert.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (0.25, 1)", shows[3]);
+            Assert.Matches(@"/Quarter \(\d+, 58\) sprite PlayerPurple_\w+Face_25p", shows[3]);
             var full = Array.FindIndex(shows, 4, s => s.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (1, 1)"));
             Assert.InRange(Time(shows[full]) - Time(shows[2]), 4.5, 5.5);
         }
