@@ -64,7 +64,7 @@ namespace Tests
             var hits = Regex.Matches(shows[hit], "event OnPlayerHitByEnemy\n").Count;
             Assert.Contains("sprite Background " + new[] { "rgba(76,178,76,255)", "rgba(204,153,51,255)" }[hits - 1], shows[hit + 1]);
             // The enemy that touched the player shows its hit face by it.
-            var player = PowerUpTests.X(shows[hit + 1], "PlayerPurple/PlayerPurple");
+            var player = PowerUpTests.X(shows[hit + 1], "PlayerYellow/PlayerYellow");
             Assert.Contains(Regex.Matches(shows[hit + 1], @"/Hit \((-?\d+), (-?\d+)\)"),
                             m => Math.Abs(int.Parse(m.Groups[1].Value) - player) < 80 && int.Parse(m.Groups[2].Value) < 140);
         }
@@ -77,7 +77,7 @@ namespace Tests
             var over = output.Substring(output.IndexOf("event OnGameOver\n", StringComparison.Ordinal));
             Assert.Contains("[MasterAudio] FadeOutAllOfSound RainbowRush 1", over);
             var shows = PowerUpTests.Shows(over);
-            Assert.Contains("sprite PlayerPurple_DeadFace_100p", shows[1]);
+            Assert.Contains("sprite PlayerYellow_DeadFace_100p", shows[1]);
             var time = Regex.Match(shows[1], "TotalTime \\(.*\\) text \"(\\d\\d):(\\d\\d):(\\d\\d)\"").Groups;
             var seconds = int.Parse(time[1].Value) * 3600 + int.Parse(time[2].Value) * 60 + int.Parse(time[3].Value);
             Assert.Contains("event OnScreenChange CurrentScreen=Pause PreviousScreen=PlayArea", over);
@@ -91,9 +91,9 @@ namespace Tests
         public void TheFaceFollowsTheMoodAtEachSize()
         {
             var shows = PowerUpTests.Shows(Game.Run(Play("show", "down Shrink", "wait 0.3", "show", "up Shrink", "wait 0.3", "press Bomb", "show")));
-            Assert.Contains("PlayerPurple/Sad/Full (320, 58) sprite PlayerPurple_SadFace_100p", shows[1]);
-            Assert.Contains("PlayerPurple/Sad/Half (320, 58) sprite PlayerPurple_SadFace_50p", shows[2]);
-            Assert.Contains("PlayerPurple/Boost/Full (320, 58) sprite PlayerPurple_BoostFace_100p", shows[3]);
+            Assert.Contains("PlayerYellow/Sad/Full (320, 58) sprite PlayerYellow_SadFace_100p", shows[1]);
+            Assert.Contains("PlayerYellow/Sad/Half (320, 58) sprite PlayerYellow_SadFace_50p", shows[2]);
+            Assert.Contains("PlayerYellow/Boost/Full (320, 58) sprite PlayerYellow_BoostFace_100p", shows[3]);
         }
 
         [Fact]
@@ -103,7 +103,7 @@ namespace Tests
             Assert.Contains("event OnGameOver", output);
             Assert.Contains("event OnRetry", output);
             var show = PowerUpTests.Shows(output).Last();
-            Assert.Contains("PlayerPurple/Sad/Full (320, 58) sprite PlayerPurple_SadFace_100p", show);
+            Assert.Contains("PlayerYellow/Sad/Full (320, 58) sprite PlayerYellow_SadFace_100p", show);
             Assert.DoesNotContain("DeadFace", show);
         }
     }

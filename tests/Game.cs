@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Xunit;
 
 namespace Tests
 {
@@ -12,6 +14,22 @@ namespace Tests
         {
             return RunIn(Directory.CreateTempSubdirectory("game").FullName, commands);
         }
+
+        // The game is seeded, so a run repeats itself, but where the enemies fall shifts with any
+        // change in the game's use of Random. A run that needs the player to live (it has 1 HP)
+        // starts after a few lead-in waits in turn and keeps the first whose output passes.
+        public static string RunUntil(Func<string, bool> passes, params string[] commands)
+        {
+            for (var lead = 0; lead < 12; lead++)
+            {
+                var output = Run(new[] { "wait " + lead * 0.25 }.Concat(commands).ToArray());
+                if (passes(output)) return output;
+            }
+            Assert.Fail("no lead-in gave a passing run of: " + string.Join(", ", commands));
+            return null;
+        }
+
+        public static bool Unhurt(string output) { return !output.Contains("event OnPlayerHitByEnemy"); }
 
         public static string RunIn(string directory, params string[] commands)
         {

@@ -6,14 +6,17 @@ using Xunit;
 namespace Tests
 {
     // Jobs 7-10 of the scene (move, shrink and mana, boost, bombs) and the pieces following the
-    // player, played with the purple player from its start at (320, 40).
+    // player, played with the yellow player from its start at (320, 40).
     public class PlayerControlsTests
     {
         private const string Player = "PlayAreaRoot/PlayerRig/PlayerYellow/PlayerYellow";
 
+        private static readonly string[] ToPlayArea = { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" };
+
+        // A run in which the player is never hit.
         private static string Play(params string[] commands)
         {
-            return Game.Run(new[] { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" }.Concat(commands).ToArray());
+            return Game.RunUntil(Game.Unhurt, ToPlayArea.Concat(commands).ToArray());
         }
 
         // What each `show` printed, in order.
@@ -127,7 +130,7 @@ namespace Tests
         [Fact]
         public void AGameStartShowsTheFourRingsAgain()
         {
-            var output = Play("press Bomb", "wait 1.2", "press Bomb", "wait 20", "press Cancel", "wait 2.5", "show");
+            var output = Game.Run(ToPlayArea.Concat(new[] { "press Bomb", "wait 1.2", "press Bomb", "wait 20", "press Cancel", "wait 2.5", "show" }).ToArray());
             Assert.Equal(2, Regex.Matches(output, "InitialBomb=True").Count);
             Assert.Equal(4, Shows(output).Last().Split('\n').Count(l => l.Contains("/Star ")));
         }

@@ -37,7 +37,7 @@ namespace Tests
                 var shows = Shows(Game.Run(commands.ToArray()));
                 var seen = Array.FindIndex(shows, s => s.Contains("PowerUps/" + kind + "(Clone) "));
                 Assert.True(seen > 0, kind + " never came");
-                var dx = X(shows[seen], "PowerUps/" + kind + "(Clone)") - X(shows[seen], "PlayerPurple/PlayerPurple");
+                var dx = X(shows[seen], "PowerUps/" + kind + "(Clone)") - X(shows[seen], "PlayerYellow/PlayerYellow");
                 var hold = (Math.Sqrt(100 + 600 * Math.Abs(dx)) - 10) / 300;
                 commands.InsertRange(ShowCommand(commands, seen) + 1, new[]
                 {
@@ -80,7 +80,7 @@ namespace Tests
         // The player's face, and the one its mood should show unless a bomb (Boost) is on.
         private static string Face(string show)
         {
-            return Regex.Match(show, @"PlayerPurple_(\w+)Face_\d+p").Groups[1].Value;
+            return Regex.Match(show, @"PlayerYellow_(\w+)Face_\d+p").Groups[1].Value;
         }
 
         private static string Expected(string mood, string show)
@@ -93,7 +93,7 @@ namespace Tests
         {
             var shows = Shows(output);
             Assert.Contains("[MasterAudio] PlaySoundAndForget GotHealingDye", shows[1]);
-            Assert.True(Math.Abs(X(shows[2], "Bursts/Burst") - X(shows[2], "PlayerPurple/PlayerPurple")) < 80, shows[2]);
+            Assert.True(Math.Abs(X(shows[2], "Bursts/Burst") - X(shows[2], "PlayerYellow/PlayerYellow")) < 80, shows[2]);
             return shows;
         }
 
@@ -135,11 +135,11 @@ namespace Tests
         public void ShrinkerShrinksThePlayerAtOnceAndToAQuarterWithShrinkForItsDuration()
         {
             var shows = AssertCollected(Collect("Shrinker", "down Shrink", "wait 0.3", "show", "up Shrink"));
-            Assert.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (1, 1)", shows[1]);
-            Assert.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (0.5, 1)", shows[2]);
-            Assert.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (0.25, 1)", shows[3]);
-            Assert.Matches(@"/Quarter \(\d+, 58\) sprite PlayerPurple_\w+Face_25p", shows[3]);
-            var full = Array.FindIndex(shows, 4, s => s.Contains("sprite PlayerPurple rgba(255,255,255,255) scale (1, 1)"));
+            Assert.Contains("sprite PlayerYellow rgba(255,255,255,255) scale (1, 1)", shows[1]);
+            Assert.Contains("sprite PlayerYellow rgba(255,255,255,255) scale (0.5, 1)", shows[2]);
+            Assert.Contains("sprite PlayerYellow rgba(255,255,255,255) scale (0.25, 1)", shows[3]);
+            Assert.Matches(@"/Quarter \(\d+, 58\) sprite PlayerYellow_\w+Face_25p", shows[3]);
+            var full = Array.FindIndex(shows, 4, s => s.Contains("sprite PlayerYellow rgba(255,255,255,255) scale (1, 1)"));
             Assert.InRange(Time(shows[full]) - Time(shows[2]), 4.5, 5.5);
         }
 

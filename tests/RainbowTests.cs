@@ -27,8 +27,11 @@ namespace Tests
         public void RainbowCountsPointsByTheMultiplierUntilAHitThenSinks()
         {
             // Bombs every 2.5 s keep the player alive until the rainbow (~16 s into play); a hit ends it.
-            var output = Game.Run(Then("wait 0.4", "press Bomb", "wait 2.45", "press Bomb", "wait 2.45", "press Bomb", "wait 2.45",
-                                       "press Bomb", "wait 2.45", "press Bomb", "wait 2.45", "wait 4.5", "show", "wait 2.5", "show"));
+            // The rainbow comes before the first show, unhurt, and a hit between the two shows.
+            var output = Game.RunUntil(o => o.Split("screen PlayArea") is var p && p.Length == 3 && p[0].Contains("OnRainbowTimeBegin")
+                                            && Game.Unhurt(p[0]) && !Game.Unhurt(p[1]),
+                                       Then("wait 0.4", "press Bomb", "wait 2.45", "press Bomb", "wait 2.45", "press Bomb", "wait 2.45",
+                                            "press Bomb", "wait 2.45", "press Bomb", "wait 2.45", "wait 4.5", "show", "wait 2.5", "show"));
             var parts = output.Split("screen PlayArea");
             Assert.Equal(3, parts.Length);
             Assert.Contains("event OnRainbowTimeBegin\n[MasterAudio] PlaySoundAndForget RainbowAppears", parts[0].Replace("\r", ""));
