@@ -34,7 +34,7 @@ namespace Tests
             Assert.Equal(2, Regex.Matches(output, "event OnScreenChange").Count);
         }
 
-        public static string Between(string output, string from, string to)
+        internal static string Between(string output, string from, string to)
         {
             var start = output.IndexOf(from);
             Assert.True(start >= 0, "missing: " + from);
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         // Each part is printed, after the one before it.
-        public static void InOrder(string output, params string[] parts)
+        internal static void InOrder(string output, params string[] parts)
         {
             var at = 0;
             foreach (var part in parts)
