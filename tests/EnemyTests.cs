@@ -9,10 +9,10 @@ namespace Tests
 {
     public class EnemyTests
     {
-        // To the play area with the purple player, then the given commands.
+        // To the play area with the yellow player, then the given commands.
         private static string[] Play(params string[] commands)
         {
-            return new[] { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" }.Concat(commands).ToArray();
+            return Game.ToPlayArea.Concat(commands).ToArray();
         }
 
         // "wait 0.25" and "show", times over.

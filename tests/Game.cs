@@ -10,6 +10,9 @@ namespace Tests
     // working directory (its PlayerPrefs file), feeding it commands and returning what it printed.
     public static class Game
     {
+        // Boot (~4 s), Play, the first colour offered (Yellow), and on into the play area.
+        public static readonly string[] ToPlayArea = { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" };
+
         public static string Run(params string[] commands)
         {
             return RunIn(Directory.CreateTempSubdirectory("game").FullName, commands);

@@ -8,10 +8,9 @@ namespace Tests
     public class PauseTests
     {
         // Boot, Play, the first colour: the play area is current.
-        private static readonly string[] ToPlay = { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" };
 
         // The player has 1 HP: enemies end the game well within this wait.
-        private static readonly string[] ToGameOver = ToPlay.Concat(new[] { "wait 30" }).ToArray();
+        private static readonly string[] ToGameOver = Game.ToPlayArea.Concat(new[] { "wait 30" }).ToArray();
 
         private static string Run(string[] start, params string[] commands)
         {
@@ -33,7 +32,7 @@ namespace Tests
         [Fact]
         public void CancelPausesPlayUntilResumeOrCancel()
         {
-            var output = Run(ToPlay, "show", "press Cancel", "wait 10", "press Action", "wait 1.1", "show",
+            var output = Run(Game.ToPlayArea, "show", "press Cancel", "wait 10", "press Action", "wait 1.1", "show",
                              "press Cancel", "wait 1", "press Cancel", "wait 1.1");
             var paused = After(output, "event OnScreenChange CurrentScreen=Pause PreviousScreen=PlayArea");
             Assert.Contains("event OnScreenPauseEnd Sender=Pause", paused);
@@ -52,7 +51,7 @@ namespace Tests
         [Fact]
         public void RetryRestartsTheGame()
         {
-            var output = Run(ToPlay, "wait 3", "down Shrink", "wait 1", "show", "press Cancel", "up Shrink", "wait 1",
+            var output = Run(Game.ToPlayArea, "wait 3", "down Shrink", "wait 1", "show", "press Cancel", "up Shrink", "wait 1",
                              "press Vertical -1", "press Action", "wait 1.1", "show");
             Assert.Contains("PlayerYellow/PlayerYellow (320, 40) sprite PlayerYellow rgba(255,255,255,255) scale (0.5, 1)", output);
             Assert.Matches("CurrentTime .* text \"00:0[45]\"", output);
@@ -70,7 +69,7 @@ namespace Tests
         [Fact]
         public void PauseItemsGoToCharacterSelectionAndTitle()
         {
-            var output = Run(ToPlay, "press Cancel", "wait 1", "press Vertical -1", "press Vertical -1", "press Action",
+            var output = Run(Game.ToPlayArea, "press Cancel", "wait 1", "press Vertical -1", "press Vertical -1", "press Action",
                              "wait 1.5", "press Action", "wait 2", "press Cancel", "wait 1",
                              "press Vertical -1", "press Vertical -1", "press Vertical -1", "press Action", "wait 1.5");
             var charSel = After(output, "event OnScreenChange CurrentScreen=CharacterSelection PreviousScreen=Pause");
@@ -82,7 +81,7 @@ namespace Tests
         public void QuitSavesTheTotalsAndEnds()
         {
             var dir = Directory.CreateTempSubdirectory("game").FullName;
-            var output = Game.RunIn(dir, ToPlay.Concat(new[] { "wait 3", "press Cancel", "wait 1",
+            var output = Game.RunIn(dir, Game.ToPlayArea.Concat(new[] { "wait 3", "press Cancel", "wait 1",
                 "press Vertical -1", "press Vertical -1", "press Vertical -1", "press Vertical -1", "show",
                 "press Action", "wait 1", "show" }).ToArray());
             Assert.Contains("5_Quit/Text (1320, 165) text \"Quit\" rgba(255,255,255,255)", output);

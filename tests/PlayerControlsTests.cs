@@ -11,12 +11,10 @@ namespace Tests
     {
         private const string Player = "PlayAreaRoot/PlayerRig/PlayerYellow/PlayerYellow";
 
-        private static readonly string[] ToPlayArea = { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" };
-
         // A run in which the player is never hit.
         private static string Play(params string[] commands)
         {
-            return Game.RunUntil(Game.Unhurt, ToPlayArea.Concat(commands).ToArray());
+            return Game.RunUntil(Game.Unhurt, Game.ToPlayArea.Concat(commands).ToArray());
         }
 
         // What each `show` printed, in order.
@@ -130,7 +128,7 @@ namespace Tests
         [Fact]
         public void AGameStartShowsTheFourRingsAgain()
         {
-            var output = Game.Run(ToPlayArea.Concat(new[] { "press Bomb", "wait 1.2", "press Bomb", "wait 20", "press Cancel", "wait 2.5", "show" }).ToArray());
+            var output = Game.Run(Game.ToPlayArea.Concat(new[] { "press Bomb", "wait 1.2", "press Bomb", "wait 20", "press Cancel", "wait 2.5", "show" }).ToArray());
             Assert.Equal(2, Regex.Matches(output, "InitialBomb=True").Count);
             Assert.Equal(4, Shows(output).Last().Split('\n').Count(l => l.Contains("/Star ")));
         }

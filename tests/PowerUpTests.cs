@@ -12,11 +12,11 @@ namespace Tests
     {
         private static readonly ConcurrentDictionary<string, Lazy<string>> Collected = new ConcurrentDictionary<string, Lazy<string>>();
 
-        // To the play area with the purple player, who then bombs every 2.5 s to stay alive while
+        // To the play area with the yellow player, who then bombs every 2.5 s to stay alive while
         // the screen is shown every 0.25 s.
         private static List<string> Play()
         {
-            var commands = new List<string> { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" };
+            var commands = new List<string>(Game.ToPlayArea);
             for (var i = 1; i <= 140; i++)
             {
                 commands.AddRange(new[] { "wait 0.25", "show" });

@@ -8,10 +8,7 @@ namespace Tests
     // Rainbow time with its points and multiplier, the run and total time counters, and the decor.
     public class RainbowTests
     {
-        // Boot, Play, the first colour, and on into the play area.
-        private static readonly string[] ToPlayArea = { "wait 4", "press Action", "wait 1.5", "press Action", "wait 2" };
-
-        private static string[] Then(params string[] commands) { return ToPlayArea.Concat(commands).ToArray(); }
+        private static string[] Then(params string[] commands) { return Game.ToPlayArea.Concat(commands).ToArray(); }
 
         private static string Text(string show, string name)
         {
