@@ -163,7 +163,7 @@ namespace Start
             return text;
         }
 
-        // The current screen, then every shown sprite and text under its root.
+        // The current screen, then every shown sprite and text, and each playing particle system, under its root.
         private static void Show()
         {
             var screen = ScreensManager.CurrentScreen;
@@ -186,6 +186,8 @@ namespace Start
                         + string.Format(CultureInfo.InvariantCulture, " scale ({0:0.##}, {1:0.##})", s.x, s.y)
                         + (angle == "0" || angle == "-0" ? "" : " angle " + angle));
                 }
+                var particles = go.GetComponent<ParticleSystem>();
+                if (particles != null && particles.isPlaying) Say(where + " particles playing");
             }
         }
 

@@ -113,6 +113,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ImmortalParticlesFollowThePlayerDuringABombAndStopAfter()
+        {
+            var shows = Shows(Play("press Bomb", "wait 0.2", "show", "wait 3", "show"));
+            Assert.Equal(X(shows[0], Player), X(shows[0], "PlayAreaRoot/PlayerRig/ImmortalParticles"));
+            Assert.Contains("particles playing", Lines(shows[0], "PlayAreaRoot/PlayerRig/ImmortalParticles").Single());
+            Assert.Empty(Lines(shows[1], "PlayAreaRoot/PlayerRig/ImmortalParticles"));
+        }
+
+        [Fact]
+        public void TouchingAWallPlaysItsEnterBurstAndLeavingItItsExitBurstOnThatSideOnly()
+        {
+            var shows = Shows(Play("down Horizontal -1", "wait 1.5", "show", "up Horizontal", "down Horizontal 1", "wait 0.3", "show"));
+            Assert.Contains("particles playing", Lines(shows[0], "PlayAreaRoot/LeftLimit/EnterBurst").Single());
+            Assert.Contains("particles playing", Lines(shows[1], "PlayAreaRoot/LeftLimit/ExitBurst").Single());
+            Assert.All(shows, s => Assert.DoesNotContain("RightLimit/", s));
+        }
+
+        [Fact]
         public void BombWithNoBombsLeftDoesNothing()
         {
             // Each bomb is over within 0.95 s; the fifth press ends the run, so every Bomb power-up

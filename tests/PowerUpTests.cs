@@ -153,6 +153,18 @@ namespace Tests
             Assert.Equal(before + 1 - bombed, Regex.Matches(shows[2], "/BombRing./Star ").Count);
         }
 
+        // Red picked (one below Yellow): each dye power-up shows only its red visual.
+        [Fact]
+        public void ADyePowerUpShowsTheVisualOfTheChosenColour()
+        {
+            var show = Shows(Game.RunUntil(Game.Unhurt, "wait 4", "press Action", "wait 1.5", "press Vertical -1", "press Action",
+                                           "wait 2", "press Bomb", "wait 3.5", "show")).Last();
+            var visuals = Regex.Matches(show, @"PowerUps/HealingDye\(Clone\)/(\w+) ").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(Regex.Matches(show, @"PowerUps/HealingDye\(Clone\) ").Count, visuals.Length);
+            Assert.NotEmpty(visuals);
+            Assert.All(visuals, v => Assert.Equal("PlayerRed", v));
+        }
+
         [Fact]
         public void ANewGameSendsEveryPowerUpBackToItsPool()
         {

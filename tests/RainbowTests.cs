@@ -53,6 +53,8 @@ namespace Tests
         public void TimeCountersPauseWithThePlayAreaAndTheTotalIsKept()
         {
             var directory = Directory.CreateTempSubdirectory("game").FullName;
+            // A save from before the single-time fixes: its total is reset once, on the first run.
+            File.WriteAllText(Path.Combine(directory, "PlayerPrefs.txt"), "TotalTime=500\n");
             // Paused 3 s from the play area, then resumed: neither counter moves meanwhile.
             var first = Game.RunIn(directory, Then("wait 1.5", "show", "press Cancel", "wait 3", "press Action", "wait 1.2", "show"))
                             .Split("screen PlayArea");
