@@ -16,8 +16,8 @@ namespace Assets.Scripts.Screens.Menus.Bases
         public IMenuItem menuItem;
 
         /// <summary>
-        /// Handlers are added on every enable. Repeated enables without a removal in between stack
-        /// duplicate subscriptions.
+        /// Handlers are added on every enable and removed on every disable, so each is subscribed
+        /// once while the item is enabled.
         /// </summary>
         private void OnEnable()
         {
@@ -30,9 +30,9 @@ namespace Assets.Scripts.Screens.Menus.Bases
         }
 
         /// <summary>
-        /// The name is Destroy rather than OnDestroy, so Unity does not call this as a message.
+        /// Unity calls this as a message when the item is disabled, pairing with OnEnable.
         /// </summary>
-        private void Destroy()
+        private void OnDisable()
         {
             OnDown -= OnDownHandler;
             OnUp -= OnUpHandler;
