@@ -21,8 +21,8 @@ namespace Assets.Scripts.Screens.PlayArea
     private int secondsForRainbowTime = 15;
 
     /// <summary>
-    /// Elapsed second at which the last rainbow began or ended; the next one starts once more than
-    /// secondsForRainbowTime seconds have passed since it.
+    /// Elapsed second at which the last rainbow began or ended (0 at a game start); the next one
+    /// starts once more than secondsForRainbowTime seconds have passed since it.
     /// </summary>
     private int lastRainbowTime;
 
@@ -106,6 +106,7 @@ namespace Assets.Scripts.Screens.PlayArea
       base.OnGameStart();
 
       timeUpdater.Reset();
+      lastRainbowTime = 0;
       timeUpdater.Start();
     }
 
