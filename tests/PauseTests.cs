@@ -67,6 +67,15 @@ namespace Tests
         }
 
         [Fact]
+        public void RetryResetsTheRainbowWithItsScreen()
+        {
+            var output = Run(Game.ToPlayArea, "press Cancel", "wait 1", "press Vertical -1", "press Action", "wait 1.1");
+            // The Rainbow ends its rainbow on OnRetry and again on its screen's reset, though no rainbow showed yet.
+            var retried = After(output, "event OnRetry").Split("event OnScreenTransitionBegin")[0];
+            Assert.Equal(2, retried.Split("event OnRainbowTimeEnd").Length - 1);
+        }
+
+        [Fact]
         public void PauseItemsGoToCharacterSelectionAndTitle()
         {
             var output = Run(Game.ToPlayArea, "press Cancel", "wait 1", "press Vertical -1", "press Vertical -1", "press Action",

@@ -154,8 +154,9 @@ namespace Assets.Scripts.System.Bases
         {
             SceneObjectsConcentrator.DeRegister(this);
             // OnDisable comes before OnDestroy, so this flag is still false during the disable
-            // that precedes destruction.
+            // that precedes destruction; listeners that disable kept are removed here.
             destroyed = true;
+            HandleEventListenersInternal(Enums.AddOrRemove.Remove);
             OnMBBDestroy();
         }
 
@@ -315,10 +316,8 @@ namespace Assets.Scripts.System.Bases
                 return;
             }
 
-            // Compares against the parentScreen field, which stays null until ParentScreen is
-            // read, so an object that never read it ignores resets.
             if (isThisAScreenObject
-                && e.ScreenToReset == parentScreen)
+                && e.ScreenToReset == ParentScreen)
             {
                 OnParentScreenReset();
             }
