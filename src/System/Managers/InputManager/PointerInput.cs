@@ -160,18 +160,14 @@ namespace Assets.Scripts.System.Managers.InputManager
 
             mouseKeyIsDown = true;
 
-            // Sets the property directly, so ObjectUnderCursorOnLastMouseDownHash is not updated
-            // here.
-            ObjectUnderCursorOnLastMouseDown = CurrentObjectUnderCursor;
+            SetObjectUnderCursorOnLastMouseDown(CurrentObjectUnderCursor);
         }
 
         private void OnClickUpHandler(OnClickUp e)
         {
             mouseKeyIsDown = false;
 
-            // Sets the property directly, so ObjectUnderCursorOnLastMouseUpHash is not updated
-            // here.
-            ObjectUnderCursorOnLastMouseUp = CurrentObjectUnderCursor;
+            SetObjectUnderCursorOnLastMouseUp(CurrentObjectUnderCursor);
 
             // A click counts only when the stored up and down hashes match.
             if (ObjectUnderCursorOnLastMouseUpHash == ObjectUnderCursorOnLastMouseDownHash)
