@@ -93,6 +93,8 @@ namespace Assets.Scripts.System.Extensions
                 if (valueChars[i] == '>' && !isDisabled) { isInTag = false; }
                 else if (valueChars[i] == '<' && !isDisabled) { isInTag = true; }
                 else if (!isInTag) { length++; }
+                // The escape covers only the bracket right after the backslash.
+                isDisabled = false;
             }
             // A non-empty string with nothing outside tags, or with an unclosed <, throws instead
             // of returning 0.

@@ -38,8 +38,8 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
         ///</summary>
         public static int LinesInString(string text)
         {
-            // Text must be non-empty. Example: "a\nb" and "a\nb\n" both count as 2 lines.
-            if (text[text.Length - 1] != '\n')
+            // Empty text has 0 lines. Example: "a\nb" and "a\nb\n" both count as 2 lines.
+            if (text.Length > 0 && text[text.Length - 1] != '\n')
             {
                 return StringOccurrencesInString(text, "\n") + 1;
             }

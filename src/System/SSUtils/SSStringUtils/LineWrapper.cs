@@ -116,8 +116,8 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                     {
                         if (parseRichText)
                         {
-                            // Bold state changes only when a word joins the line, so measuring
-                            // later words knows whether a <b> is still open.
+                            // Bold state changes only when a word joins a line (this one or the
+                            // next), so measuring later words knows whether a <b> is still open.
                             parsingBoldText = ParsingBoldText(currWordBuffer, parsingBoldText);
                         }
                         currLineBuffer += currWordBuffer;
@@ -128,6 +128,10 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                         if (justifyText)
                         {
                             currLineBuffer = JustifyLine(currLineBuffer, maxLineWidth, spaceSize, parsingBoldText, ts);
+                        }
+                        if (parseRichText)
+                        {
+                            parsingBoldText = ParsingBoldText(currWordBuffer, parsingBoldText);
                         }
                         // The word that did not fit starts the next line.
                         finalString = finalString + currLineBuffer + '\n';

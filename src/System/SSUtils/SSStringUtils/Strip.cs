@@ -41,8 +41,11 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                     {
                        tempString += s[i];
                     }
-                    // Adds the closing '>' to the gathered tag text.
-                    tempString += s[i];
+                    // Adds the closing '>' to the gathered tag text; an unclosed tag has none.
+                    if (i < s.Length)
+                    {
+                        tempString += s[i];
+                    }
                     continue;
                 }
                 
