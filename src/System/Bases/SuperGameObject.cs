@@ -75,9 +75,11 @@ namespace Assets.Scripts.System.Bases
             
             CreateGOFromPrefab();
 
-            // Runs even when instantiation left RootGameObject null, so SetActive must cope with
-            // that case.
-            SetActive(startActive == Enums.Active.Yes);
+            // A failed instantiation was logged above and leaves nothing to show or hide.
+            if (TheRootGOInstanceWasProperlyCreatedFromThePrefab())
+            {
+                SetActive(startActive == Enums.Active.Yes);
+            }
         }
 
         private void CreateGOFromPrefab()
@@ -137,7 +139,7 @@ namespace Assets.Scripts.System.Bases
         private void TryToCreateRootGOtInstanceFromPrefab()
         {
             // ReSharper disable once BuiltInTypeReferenceStyle
-            RootGameObject = (GameObject)UnityEngine.Object.Instantiate(Prefab);
+            RootGameObject = Prefab.IsNull() ? null : (GameObject)UnityEngine.Object.Instantiate(Prefab);
         }
 
         private bool TheRootGOInstanceWasProperlyCreatedFromThePrefab()

@@ -98,9 +98,12 @@ namespace Assets.Scripts.System.ThirdParty
         protected override void OnMBBDestroy()
         {
             base.OnMBBDestroy();
-            // Any singleton destroyed, not only on quit, sets the shared flag for its T, and
-            // Instance returns null from then on.
-            applicationIsQuitting = true;
+            // Only the live singleton sets the shared flag for its T when destroyed, and Instance
+            // returns null from then on; a duplicate destroying itself leaves it.
+            if (instance == this)
+            {
+                applicationIsQuitting = true;
+            }
         }
 
         private void OnApplicationQuit()
