@@ -7,8 +7,8 @@ namespace Assets.Scripts.System
         public static bool AllEqual<T>(params T[] values)
         {
             // Null or empty input returns true. Every element is compared with the first through
-            // Equals.
-            return values == null || values.Length == 0 || values.All(v => v.Equals(values[0]));
+            // object.Equals, which also takes null elements.
+            return values == null || values.Length == 0 || values.All(v => Equals(v, values[0]));
         }
     }
 }

@@ -85,7 +85,7 @@ namespace Assets.Scripts.System.SSUtils
 
             // Each axis is clamped between the possibly scaled p1 and p2. The z value always comes
             // from p1.
-            float x = Mathf.Clamp(Random.Range(minWeight * p1.x, minWeight * p2.x), p1.x, p2.x);
+            float x = Mathf.Clamp(Random.Range(minWeight * p1.x, maxWeight * p2.x), p1.x, p2.x);
             float y = Mathf.Clamp(Random.Range(minWeight * p1.y, maxWeight * p2.y), p1.y, p2.y);
             return new Vector3(x, y, p1.z);
         }

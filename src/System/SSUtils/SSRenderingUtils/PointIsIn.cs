@@ -46,9 +46,10 @@ namespace Assets.Scripts.System.SSUtils.SSRenderingUtils
 
         private static bool InsideRenderingArea(Vector3 cameraViewPort)
         {
-            // The bounds are strict, so a point exactly on an edge counts as outside. Viewport z
-            // is not checked, so a point behind the camera can still return true.
-            return (cameraViewPort.x > 0) && (cameraViewPort.x < 1) && (cameraViewPort.y > 0) && (cameraViewPort.y < 1);
+            // The bounds are strict, so a point exactly on an edge counts as outside. A point
+            // behind the camera has a negative viewport z.
+            return (cameraViewPort.x > 0) && (cameraViewPort.x < 1) && (cameraViewPort.y > 0) && (cameraViewPort.y < 1)
+                   && (cameraViewPort.z > 0);
         }
     }
 }
