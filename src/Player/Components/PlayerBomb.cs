@@ -20,12 +20,14 @@ namespace Assets.Scripts.Player.Components
         }
 
         /// <summary>
-        /// This counter is shared across all bombs; enabling a bomb already shown leaves it alone.
+        /// This counter is shared across all bombs; enabling a bomb already shown, or disabling one
+        /// already hidden, leaves it alone.
         /// </summary>
         public static int TotalDisabledBombs { get; private set; }
 
         public void DisableBomb()
         {
+            if( !BorderStars.gameObject.activeSelf ) return;
             BorderStars.gameObject.SetActive( false );
             TotalDisabledBombs++;
         }

@@ -174,8 +174,7 @@ namespace Assets.Scripts.Player.Components
                 }
 
                 if (totalBombObjects - PlayerBomb.TotalDisabledBombs <= initialBombs) break;
-                if (SSRandom.ZeroOrOne() == 0) PlayerBombObjects[i].DisableBomb();
-                else PlayerBombObjects[i].EnableBomb();
+                PlayerBombObjects[i].DisableBomb();
             }
         }
     }
