@@ -55,6 +55,15 @@ namespace Tests
             Assert.Equal(X(shows[2], Player), X(shows[3], Player));
         }
 
+        // Left pressed while moving right, with no release between: the player stops and turns at
+        // once instead of running on for a frame.
+        [Fact]
+        public void PressingTheOtherWayWhileMovingStopsThePlayerFirst()
+        {
+            var shows = Shows(Play("down Horizontal 1", "wait 0.5", "show", "down Horizontal -1", "show"));
+            Assert.InRange(X(shows[1], Player), X(shows[0], Player) - 1, X(shows[0], Player));
+        }
+
         // Also the mend in the scene: the mana bar measures the player after its anchors followed
         // the resize, so its length is mana × the current width.
         [Fact]

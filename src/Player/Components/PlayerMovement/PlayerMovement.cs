@@ -166,8 +166,8 @@ namespace Assets.Scripts.Player.Components.PlayerMovement
 
         private HorizontalMovementDirection HorizontalMovementDirection()
         {
-            // Also caches the axis that the dead-zone checks and the reversal check read, so those
-            // are only current after this call.
+            // Also caches the axis that the dead-zone checks read; the axis handler caches it too
+            // before the boost and the reversal check read it.
             horizontalAxis = InputUtils.GetAxisRaw(KeyCode.HorizontalAxis);
 
             if (InputIsTellingPlayerToGoLeft()) return global::Assets.Scripts.System.Constants.Enums.HorizontalMovementDirection.Left;
@@ -252,6 +252,8 @@ namespace Assets.Scripts.Player.Components.PlayerMovement
             keyInputEventsHandler = gameObject.AddComponent<KeyInputEventsHandler>();
             keyInputEventsHandler.Register(KeyCode.HorizontalAxis, KeyEvent.Down, KeyHoldTrigger.Repeating, (() =>
             {
+                // This frame's axis, so the boost and the reversal check do not read the last one.
+                horizontalAxis = InputUtils.GetAxisRaw(KeyCode.HorizontalAxis);
                 // A boost takes the input for that frame, so normal acceleration is skipped.
                 if (playerBoost.Boost()) return;
                 HorizontalMovementHandler();
