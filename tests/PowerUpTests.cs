@@ -143,6 +143,15 @@ namespace Tests
             Assert.InRange(Time(shows[full]) - Time(shows[2]), 4.5, 5.5);
         }
 
+        // Paused through the pill's 5 s: its time waits for the play area, then the player grows back.
+        [Fact]
+        public void ShrinkerTimeStopsWhileTheGameIsPaused()
+        {
+            var shows = Shows(Collect("Shrinker", "press Cancel", "wait 6", "press Cancel", "wait 2", "show", "press Bomb", "wait 4", "show"));
+            Assert.Contains("sprite PlayerYellow rgba(255,255,255,255) scale (0.5, 1)", shows[3]);
+            Assert.Contains("sprite PlayerYellow rgba(255,255,255,255) scale (1, 1)", shows[4]);
+        }
+
         [Fact]
         public void BombGivesABombBack()
         {

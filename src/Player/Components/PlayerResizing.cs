@@ -76,8 +76,8 @@ namespace Assets.Scripts.Player.Components
         /// </summary>
         private void ResizeTo( PlayerSizes size )
         {
-            // Without mana, only the expanded size is allowed, so the player can always grow back
-            // but can never shrink.
+            // Without mana, only the expanded size or a larger one is allowed, so the player can
+            // always grow back but can never shrink.
             if( !PlayerCanResizeToThisSize( size ) )
                 return;
 
@@ -107,8 +107,8 @@ namespace Assets.Scripts.Player.Components
         private bool PlayerCanResizeToThisSize( PlayerSizes size )
         {
             // Expanding is allowed with no mana so that running out can still force the player
-            // back out.
-            return playerHasMana || size == SizeWhenExpanded;
+            // back out, and a pill's end or a reset can still restore Full.
+            return playerHasMana || size >= SizeWhenExpanded;
         }
 
         protected override StandardEventsTypesToListen StandardEventsToListen
@@ -170,12 +170,15 @@ namespace Assets.Scripts.Player.Components
         {
             base.OnParentScreenPauseBegin();
             scaler.Pause();
+            // A pill's time stops with the screen, so it cannot end while the scaler drops resizes.
+            if( temporaryShrinkTaskQueue != null ) temporaryShrinkTaskQueue.PauseCurrentStep();
         }
 
         protected override void OnParentScreenPauseEnd()
         {
             base.OnParentScreenPauseEnd();
             scaler.Resume();
+            if( temporaryShrinkTaskQueue != null ) temporaryShrinkTaskQueue.ResumeCurrentStep();
         }
 
         protected override void OnParentScreenReset()
@@ -198,9 +201,8 @@ namespace Assets.Scripts.Player.Components
         }
 
         /// <summary>
-        /// The queue is built once and reused, and every later pill restarts it. The wait captures
-        /// the duration at build time, so a duration changed afterwards may not reach later
-        /// restarts.
+        /// The queue is built once and reused, and every later pill restarts it. The wait reads the
+        /// duration as it runs, so a stacked or new duration reaches later restarts.
         /// </summary>
         private void TemporaryShrinkTaskHandler()
         {
@@ -214,7 +216,7 @@ namespace Assets.Scripts.Player.Components
                     // so the pill always gives a visible shrink.
                     ResizeTo( shrinkKeyIsDown ? PlayerSizes.Quarter : PlayerSizes.Half );
                     SizeWhenShrunk = PlayerSizes.Quarter;
-                } ).ThenWaitFor( currentPowerUpDuration ).Then( () =>
+                } ).ThenWaitUntil( t => t >= currentPowerUpDuration ).Then( () =>
                 {
                     // When the pill runs out, the player returns to the normal sizes and the
                     // stacked time is cleared so the next pill starts from zero.
