@@ -20,7 +20,7 @@ namespace Assets.Scripts.Player
     /// </summary>
     [UsedImplicitly]
     [RequireComponent( typeof( Components.PlayerPhysics ), typeof( Components.PlayerResizing ), typeof( PlayerHealth ) )]
-    [RequireComponent( typeof( Shader ), typeof( PlayerMana ), typeof( MeshFilter ) )]
+    [RequireComponent( typeof( PlayerMana ), typeof( MeshFilter ) )]
     [RequireComponent( typeof( MeshRenderer ), typeof( Rigidbody ), typeof( PlayerMovement ) )]
     [RequireComponent( typeof( Components.PlayerBombs ), typeof( Components.PlayerMood ), typeof( tk2dSprite ) )]
     public sealed class Player : MonoBehaviourBase
@@ -60,6 +60,12 @@ namespace Assets.Scripts.Player
         {
             base.MBBStart();
             EnableDependentComponents();
+        }
+
+        protected override void OnMBBDestroy()
+        {
+            base.OnMBBDestroy();
+            EventsManager.Listener<OnPlayerChange>( AddOrRemove.Remove, OnPlayerChange );
         }
 
         private void EnableDependentComponents()

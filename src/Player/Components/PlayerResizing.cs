@@ -55,6 +55,12 @@ namespace Assets.Scripts.Player.Components
             EventsManager.Listener<OnPlayerChange>( AddOrRemove.Add, OnPlayerChange );
         }
 
+        protected override void OnMBBDestroy()
+        {
+            base.OnMBBDestroy();
+            EventsManager.Listener<OnPlayerChange>( AddOrRemove.Remove, OnPlayerChange );
+        }
+
         protected override void MBBStart()
         {
             base.MBBStart();

@@ -24,10 +24,17 @@ namespace Assets.Scripts.Player.Powerups
 
             Color = GetComponent<PlayerColorMarker>().Playercolor;
 
-            // Added in Awake and never removed, so the handler stays subscribed for the object's
-            // whole life.
+            // Added in Awake and removed only on destroy, so the handler stays subscribed while the
+            // object is hidden.
             Assets.Scripts.System.Managers.EventsManager.Listener<OnPlayerChange>(
                     AddOrRemove.Add, OnPlayerChange);
+        }
+
+        protected override void OnMBBDestroy()
+        {
+            base.OnMBBDestroy();
+            Assets.Scripts.System.Managers.EventsManager.Listener<OnPlayerChange>(
+                    AddOrRemove.Remove, OnPlayerChange);
         }
 
         /// <summary>

@@ -49,6 +49,12 @@ namespace Assets.Scripts.Player.Components.PlayerMovement
             EventsManager.Listener<OnPlayerChange>(AddOrRemove.Add, OnPlayerChange);
         }
 
+        protected override void OnMBBDestroy()
+        {
+            base.OnMBBDestroy();
+            EventsManager.Listener<OnPlayerChange>(AddOrRemove.Remove, OnPlayerChange);
+        }
+
         private void OnPlayerChange(OnPlayerChange e)
         {
             // Only the player whose color matches the current menu selection is stopped, announced
