@@ -104,7 +104,7 @@ namespace Assets.Scripts.Player.Bases
 		}
 
 		/// <summary>
-		/// Playing is skipped while the system is not alive; stopping also clears existing
+		/// Playing is skipped while the system is still alive; stopping also clears existing
 		/// particles.
 		/// </summary>
 		private void TrailParticlesPlay(bool flag)
@@ -116,7 +116,7 @@ namespace Assets.Scripts.Player.Bases
 
 			if (flag)
 			{
-				if (!trailParticles.IsAlive())
+				if (trailParticles.IsAlive())
 				{
 					return;
 				}
@@ -160,7 +160,6 @@ namespace Assets.Scripts.Player.Bases
 			initialMovementDuration = currentMovementDuration;
 
 			TrailParticlesPlay(true);
-			playerGot = false;
 
 			PowerupController();
 		}
@@ -220,8 +219,8 @@ namespace Assets.Scripts.Player.Bases
 		}
 
 		/// <summary>
-		/// Built once and reused through Restart. A ThenWaitFor argument is read here when the queue
-		/// is built; the delays waited through WaitUntil are read anew on each restart.
+		/// Built once and reused through Restart. The delays waited through WaitUntil are read anew
+		/// on each restart.
 		/// </summary>
 		private void SetupThePowerUpsController()
 		{
@@ -236,7 +235,7 @@ namespace Assets.Scripts.Player.Bases
 					{
 						FirstTimeSpawnedSinceLastGameStart = false;
 					})
-				.ThenWaitFor(playerGot ? spawnCooldownAfterPlayingGettingPowerup : 0)
+				.WaitUntil(t => t >= (playerGot ? spawnCooldownAfterPlayingGettingPowerup : 0))
 				.Then(
 					() =>
 					{
