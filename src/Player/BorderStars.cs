@@ -87,8 +87,8 @@ namespace Assets.Scripts.Player
 		{
 			SetupPlayerPiece();
 			SetupAnchors();
-			// Only star 0 is started here.
-			BeginStarMovement(0);
+			for (int i = 0; i < totalBorderStars; i++)
+				BeginStarMovement(i);
 		}
 
 		/// <summary>

@@ -292,12 +292,12 @@ namespace Assets.Scripts.Player
         {
             base.MBBStart();
 
-            // In debug mode a piece with another PlayerPiece on the same object logs an error and
-            // quits the application.
+            // In debug mode a piece with another PlayerPiece on the same object or on a child logs
+            // an error and quits the application.
             if (this.debugMode)
             {
                 foreach (Transform child in transform.GetComponentsInChildren<Transform>(true)
-                        .Where(child => GetComponents<PlayerPiece>().Length > 1))
+                        .Where(child => child != transform && child.GetComponent<PlayerPiece>() != null))
                 {
                     Debug.LogError(
                             "TROUBLE in THE PARADISE. TOO MANY PLAYER PIECES " + child +
@@ -344,6 +344,8 @@ namespace Assets.Scripts.Player
 
         private void PlayerOnMoveHandler(PlayerOnMove e)
         {
+            if (!Movable) return;
+
             switch (this.pieceType)
             {
                 case Assets.Scripts.System.Constants.Enums.SGOPieceType.Relative:
