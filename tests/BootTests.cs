@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -32,6 +33,15 @@ namespace Tests
             InOrder(output, "PlaySoundAndForget BackgroundWind", "event OnScreenDisable Sender=Intro",
                     "event OnScreenChange CurrentScreen=Title PreviousScreen=Intro", "screen Title  time 1.05", "screen Title  time 5.05");
             Assert.Equal(2, Regex.Matches(output, "event OnScreenChange").Count);
+        }
+
+        [Fact]
+        public void TheCancelledSequenceIsNotHandedToTheWaitsOfALaterPause()
+        {
+            // Bombing and pausing at once takes three waits; the third must not be the old sequence.
+            var output = Game.RunUntil(Game.Unhurt, new[] { "wait 0.5", "press Cancel" }.Concat(Game.ToPlayArea)
+                .Concat(new[] { "down Bomb", "down Cancel", "up Bomb", "up Cancel", "wait 1.5" }).ToArray());
+            Assert.Contains("event OnScreenChange CurrentScreen=Pause PreviousScreen=PlayArea", output);
         }
 
         internal static string Between(string output, string from, string to)

@@ -88,20 +88,20 @@ namespace Assets.Scripts.System {
         #region spawning behavior
 
         /// <summary>
-        /// The counter is decremented before it is checked. With remainingToCreate 3 and amount 5,
-        /// this creates 2 objects and returns. An AmountToBeCreated of -1 skips the limit entirely.
+        /// The counter is checked before it is decremented. With remainingToCreate 3 and amount 5,
+        /// this creates 3 objects and returns. An AmountToBeCreated of -1 skips the limit entirely.
         /// </summary>
         protected List<T> SpawnWave(int amount) {
             List<T> spawnedObjects = new List<T>();
             for (int i = 0; i < amount; i++) {
                 if (AmountToBeCreated != -1) {
-                    remainingToCreate--;
                     if (remainingToCreate <= 0) {
                         // always return
                         // (if nothing is spawned it is because spawn finished before
                         // the queue start to create more objects than allowed)
                         return spawnedObjects;
                     }
+                    remainingToCreate--;
                 }
                 spawnedObjects.Add(CreateRandomObject());
             }
@@ -239,8 +239,9 @@ namespace Assets.Scripts.System {
             }
 
             isPaused = true;
+            // Pausing before any spawn only sets the flag, so resuming starts no creation.
             if (objectCreator == null) {
-                SetupObjectCreator();
+                return;
             }
             objectCreator.PauseCurrentStep();
         }

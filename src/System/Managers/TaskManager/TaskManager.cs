@@ -52,8 +52,8 @@ namespace Assets.Scripts.System.Managers.TaskManager {
             if (queuesToRemove == 0) return;
 
             for (int i = 0; i < queuesToRemove; i++) {
-                // Explicitly removed queues are pooled as well.
-                QueueCache.Push(ToBeRemoved.Peek());
+                // Explicitly removed queues are reusable and stay with their owners, so they are
+                // not pooled.
                 Queues.Remove(ToBeRemoved.Pop());
             }
             ToBeRemoved.Clear(); // always clear stack at the end
@@ -74,14 +74,16 @@ namespace Assets.Scripts.System.Managers.TaskManager {
         /// Stops all queues at once
         /// </summary>
         public static void StopAllTaskQueues() {
-            // Every queue is stopped and pooled, and the reusable counter is lowered for each
-            // reusable queue so it matches the now-empty list.
+            // Every queue is stopped, and the reusable counter is lowered for each reusable queue
+            // not already counted out by RemoveQueueIfExists, so it matches the now-empty list.
             for (int i = Queues.Count, j = 0; j < i; j++) {
                 Queues[j].Stop();
 
-                // pools the queue back into the cache
-                QueueCache.Push(Queues[j]);
-                if (Queues[j].QueueType == QueueTypes.Reusable)
+                // pools the queue back into the cache, unless Stop left its last step in it or
+                // it is reusable and stays with its owner
+                if (Queues[j].IsComplete && Queues[j].QueueType != QueueTypes.Reusable)
+                    QueueCache.Push(Queues[j]);
+                if (Queues[j].QueueType == QueueTypes.Reusable && !ToBeRemoved.Contains(Queues[j]))
                     TotalReusableQueues--;
             }
             Queues.Clear();
@@ -105,8 +107,8 @@ namespace Assets.Scripts.System.Managers.TaskManager {
             if (queue.QueueType != QueueTypes.Reusable)
                 throw new Exception("Only reusable queues can be passed to this method.");
 
-            // A duplicate is only logged, not thrown.
-            if (!Queues.Contains(queue)) {
+            // A duplicate, listed or still waiting to be added, is only logged, not thrown.
+            if (!Queues.Contains(queue) && !ToBeAdded.Contains(queue)) {
                 TotalReusableQueues++;
                 ToBeAdded.Push(queue);
                 queue.AddedToTaskManager = true;
@@ -148,10 +150,12 @@ namespace Assets.Scripts.System.Managers.TaskManager {
         public static TaskQueue WaitFor(float seconds, TaskQueue queue) {
             if (queue == null)
                 queue = QueueCache.Count > 0 ? QueueCache.Pop() : new TaskQueue();
-            if (queue.QueueType == QueueTypes.Reusable)
-                TotalReusableQueues++;
+            if (!Queues.Contains(queue) && !ToBeAdded.Contains(queue)) {
+                if (queue.QueueType == QueueTypes.Reusable)
+                    TotalReusableQueues++;
 
-            Queues.Add(queue);
+                Queues.Add(queue);
+            }
             queue.AddedToTaskManager = true;
             queue.Start();
             // The wait is queued behind the initial zero-second step and any steps the queue
@@ -169,11 +173,12 @@ namespace Assets.Scripts.System.Managers.TaskManager {
             if (queue == null)
                 queue = QueueCache.Count > 0 ? QueueCache.Pop() : new TaskQueue();
 
-            if (!Queues.Contains(queue))
+            if (!Queues.Contains(queue) && !ToBeAdded.Contains(queue)) {
                 Queues.Add(queue);
 
-            if (queue.QueueType == QueueTypes.Reusable)
-                TotalReusableQueues++;
+                if (queue.QueueType == QueueTypes.Reusable)
+                    TotalReusableQueues++;
+            }
 
             queue.AddedToTaskManager = true;
             queue.Start();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Scripts.System.Constants;
 using Assets.Scripts.System.Concentrators;
 using UnityEngine;
@@ -68,7 +69,9 @@ namespace Assets.Scripts.System.Managers.TaskManager {
         }
 
         public void ThenRestart() { Then(Restart); }
-        public void ThenPause() { Then(PauseCurrentStep); }
+        // The action is the front step while it runs and is dequeued right after, so it pauses the
+        // step that follows it.
+        public void ThenPause() { Then(() => { if (steps.Count > 1) steps.ElementAt(1).Paused = true; }); }
 
         /// <summary>
         /// Just a way to invert the action/1frame wait flow of a chain of step calls
@@ -243,10 +246,11 @@ namespace Assets.Scripts.System.Managers.TaskManager {
         private bool StepTimedOut(TaskQueueStep s) { return s.Timeout > 0 && s.RunningTime > s.Timeout; }
 
         private static TaskQueueStep NewStep(TaskQueueStep.StepTypes stepType) {
-            // Only RunningTime is reset on reuse, so callers must set every field their step type
-            // reads.
+            // Only RunningTime and Paused are reset on reuse, so callers must set every field their
+            // step type reads.
             var step = StepCacheSpecial[(int)stepType].Count > 0 ? StepCacheSpecial[(int)stepType].Pop() : new TaskQueueStep();
             step.RunningTime = 0;
+            step.Paused = false;
             return step;
         }
         #endregion
