@@ -50,6 +50,53 @@ namespace Tests
             Assert.All(before.Concat(after).Concat(later), e => Assert.True(e.Y > -360));
         }
 
+        // How many shows apart the rows came until the game ended: a row rests above the play area for
+        // 0.5 s, so it is first seen at rest in two shows in turn.
+        private static IEnumerable<int> RowGaps(string output)
+        {
+            var shows = PowerUpTests.Shows(output.Split("event OnGameOver")[0]).Skip(1).Select(Enemies).ToArray();
+            var rows = Enumerable.Range(2, Math.Max(0, shows.Length - 2)).Where(i => HasARow(shows[i].Intersect(shows[i - 1]).ToList())
+                                                                                   && !HasARow(shows[i - 1].Intersect(shows[i - 2]).ToList())).ToArray();
+            return rows.Zip(rows.Skip(1), (a, b) => b - a);
+        }
+
+        [Fact]
+        public void RowsComeASpawnDelayApartWithTheInitialDelayBeforeTheFirstOnly()
+        {
+            // The scene's delays are 1.4-1.5 s (7 shows are 1.75 s); the 1 s initial delay came on top before every row.
+            var output = Game.RunUntil(o => RowGaps(o).Any(g => g <= 7), Play(Watch(16)));
+            Assert.Contains(RowGaps(output), g => g <= 7);
+        }
+
+        // The fall in 0.2 s just before a pause and just after the resume of each enemy followed through four shows.
+        private static List<(int Before, int After)> Falls(string output)
+        {
+            var s = PowerUpTests.Shows(output).Where(p => p.StartsWith("PlayArea ")).Select(Enemies).ToArray();
+            (int X, int Y)? Next((int X, int Y)? e, int i, int most)
+            {
+                var n = s[i].Where(o => e != null && o.X == e.Value.X && e.Value.Y - o.Y >= 0 && e.Value.Y - o.Y < most).ToList();
+                return n.Count == 1 ? n[0] : null;
+            }
+            var falls = new List<(int, int)>();
+            foreach (var e in s[0].Where(e => e.Y < 470))
+            {
+                var e1 = Next(e, 1, 150);
+                var e2 = Next(e1, 2, 80);
+                var e3 = Next(e2, 3, 150);
+                if (e3 != null) falls.Add((e.Y - e1.Value.Y, e2.Value.Y - e3.Value.Y));
+            }
+            return falls;
+        }
+
+        [Fact]
+        public void AfterAPauseEnemiesFallOnAtTheSpeedTheyHad()
+        {
+            var output = Game.RunUntil(o => Game.Unhurt(o) && Falls(o).Any(f => f.Before >= 60),
+                                       Play("wait 1", "show", "wait 0.2", "show", "press Cancel", "wait 0.5", "press Cancel", "wait 1.1", "show", "wait 0.2", "show"));
+            // 300 px/s or more before the pause (the fall is clamped to 350 px/s), still 250 or more after it.
+            Assert.All(Falls(output).Where(f => f.Before >= 60), f => Assert.True(f.After >= 50, f.ToString()));
+        }
+
         [Fact]
         public void AnEnemyTouchingThePlayerCostsAnHpAndTheBackgroundFollows()
         {

@@ -51,8 +51,10 @@ namespace Tests
         [Fact]
         public void RetryRestartsTheGame()
         {
-            var output = Run(Game.ToPlayArea, "wait 3", "down Shrink", "wait 1", "show", "press Cancel", "up Shrink", "wait 1",
-                             "press Vertical -1", "press Action", "wait 1.1", "show");
+            // The player lives until the pause (the game is seeded; see Game.RunUntil).
+            var output = Game.RunUntil(o => Game.Unhurt(o.Split("CurrentScreen=Pause")[0]),
+                                       Game.ToPlayArea.Concat(new[] { "wait 3", "down Shrink", "wait 1", "show", "press Cancel", "up Shrink", "wait 1",
+                                                                      "press Vertical -1", "press Action", "wait 1.1", "show" }).ToArray());
             Assert.Contains("PlayerYellow/PlayerYellow (320, 40) sprite PlayerYellow rgba(255,255,255,255) scale (0.5, 1)", output);
             Assert.Matches("CurrentTime .* text \"00:0[45]\"", output);
             var retried = After(After(output, "CurrentScreen=Pause PreviousScreen=PlayArea"), "event OnGameStart");

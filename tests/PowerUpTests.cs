@@ -33,7 +33,9 @@ namespace Tests
         {
             return Collected.GetOrAdd(kind + string.Join("|", then), _ => new Lazy<string>(() =>
             {
+                // A lead-in to a seeded run in which the player lives to collect each kind.
                 var commands = Play();
+                commands.Insert(0, "wait 0.75");
                 var shows = Shows(Game.Run(commands.ToArray()));
                 var seen = Array.FindIndex(shows, s => s.Contains("PowerUps/" + kind + "(Clone) "));
                 Assert.True(seen > 0, kind + " never came");

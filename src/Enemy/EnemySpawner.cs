@@ -56,6 +56,8 @@ namespace Assets.Scripts.Enemy
 
         private bool started;
 
+        private float spawnDelay;
+
         #endregion
 
         protected override void MBBAwake()
@@ -82,10 +84,11 @@ namespace Assets.Scripts.Enemy
         {
             enemyWaveCreatorTask = new TaskQueue(QueueTypes.Reusable);
             enemyWaveCreatorTask
-                .WaitFor(started ? 0f : initialDelay)
+                .WaitUntil(t => t >= (started ? 0f : initialDelay))
                 .Then(() => started = true)
                 .Then(GenerateRowsWithRandomEnemyNumber)
-                .ThenWaitFor(Random.Range(minSpawnDelay, maxSpawnDelay))
+                .Then(() => spawnDelay = Random.Range(minSpawnDelay, maxSpawnDelay))
+                .ThenWaitUntil(t => t >= spawnDelay)
                 .Then(EnemyWaveSpawnerController);
 
             TaskManager.AddQueue(enemyWaveCreatorTask);

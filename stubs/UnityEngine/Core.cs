@@ -212,6 +212,7 @@ namespace UnityEngine
         internal bool awoken, enableSent, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
     }
 
     public class Transform : Component, IEnumerable

@@ -411,6 +411,8 @@ namespace UnityEngine
             return r.handle;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner) { Routines.RemoveAll(r => r.owner == owner); }
+
         // Runs the routine to its next yield and notes what it waits for.
         private static void Advance(Routine r)
         {

@@ -130,12 +130,13 @@ namespace Assets.Scripts.Enemy.components
                 return;
             }
 
-            // Only the vertical speed carries over, clamped to the range 0 to maxVelocity, so any
+            // Only the vertical speed carries over, clamped to a fall of 0 to maxVelocity, so any
             // sideways motion is dropped.
-            rb.velocity = new Vector3(0, Mathf.Clamp(previousVelocity.y, 0f, maxVelocity), 0);
+            rb.velocity = new Vector3(0, Mathf.Clamp(previousVelocity.y, -maxVelocity, 0f), 0);
             updateVelocity = true;
-            // Each call starts another coroutine, and stopping them relies on updateVelocity being
-            // set to false.
+            // Each call replaces the coroutine still waiting from an earlier call, so only one
+            // gives impulses; pausing stops it through updateVelocity.
+            StopAllCoroutines();
             StartCoroutine(UpdateVelocity());
         }
 
@@ -147,8 +148,9 @@ namespace Assets.Scripts.Enemy.components
 
         public void ResetMovement()
         {
-            // The speed is saved before it is cleared, and the next activation starts from it.
-            previousVelocity = rb.velocity;
+            // The saved speed is cleared too, so the next activation starts from rest; only a
+            // resume after a pause carries the fall on.
+            previousVelocity = Vector3.zero;
             rb.velocity = Vector3.zero;
             currentVelocity = Vector3.zero;
             rb.angularVelocity = Vector3.zero;
