@@ -12,10 +12,10 @@ using UnityEngine;
 [UsedImplicitly]
 public sealed class NormalCloud : Cloud {
 	[UsedImplicitly] [SerializeField] [Range(0.5f, 5)]
-	private float minMovementDuration = 2.5f;
+	private float minMovementDuration = 2f;
 
 	[UsedImplicitly] [SerializeField] [Range(2, 10)]
-	private float maxMovementDuration = 2f;
+	private float maxMovementDuration = 2.5f;
 
 	private CloudController controller;
 
@@ -102,6 +102,9 @@ public sealed class NormalCloud : Cloud {
 			// A random base duration is picked once for each cloud. Reset always returns to it.
 			movementDurationAtTheBeginning = Random.Range(cloud.minMovementDuration, cloud.maxMovementDuration);
 			cloud.MovementDuration = movementDurationAtTheBeginning;
+			// The first trip's endpoints are picked here too; Controller picks new ones from the second.
+			SetupInitialPosition();
+			SetupFinalPosition();
 			SetupTheCloudControlTask();
 		}
 
@@ -164,7 +167,7 @@ public sealed class NormalCloud : Cloud {
 			// then waiting for permission to move, then easing until the target is reached, then
 			// looping through Controller.
 			cloudControlTask
-				.WaitFor(cloud.FirstTimeSpawnedSinceLastGameStart ? 0 : cloud.InitialDelay)
+				.WaitUntil(t => t >= (cloud.FirstTimeSpawnedSinceLastGameStart ? 0 : cloud.InitialDelay))
 				.Then(() => cloud.FirstTimeSpawnedSinceLastGameStart = false)
 				.WaitUntil(t => cloud.CloudCanMove)
 				.ThenWaitUntil(t => {

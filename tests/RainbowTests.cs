@@ -73,7 +73,8 @@ namespace Tests
         [Fact]
         public void CloudsDriftAndChangeColourAndTheMoonTurns()
         {
-            var parts = Game.Run(Then("show", "wait 0.3", "show")).Split("screen PlayArea");
+            // On their second trip (the first keeps the cloud's colour), a lead-in to a run in which one fades.
+            var parts = Game.Run(new[] { "wait 0.25" }.Concat(Then("wait 2.25", "show", "wait 0.3", "show")).ToArray()).Split("screen PlayArea");
             var cloud = new Regex(@"Clouds/NormalCloud\(Clone\) \((-?\d+), -?\d+\) sprite \S+ (rgba\([\d,]+\))");
             var before = cloud.Matches(parts[1]).Select(m => m.Groups).ToArray();
             var after = cloud.Matches(parts[2]).Select(m => m.Groups).ToArray();
@@ -85,6 +86,17 @@ namespace Tests
             var moon = new Regex(@"NormalMoon \(540, 400\) sprite NormalMoon \S+ scale \(1, 1\) angle (-?[\d.]+)");
             Assert.NotEqual(moon.Match(parts[1]).Groups[1].Value, moon.Match(parts[2]).Groups[1].Value);
             Assert.True(moon.Match(parts[2]).Success);
+        }
+
+        [Fact]
+        public void CloudsSetOutFromTheirStartPointsAsThePlayAreaComes()
+        {
+            // The play area is current from 6.65 s: each cloud's first trip begins at once, from x -100 to -50.
+            var parts = Game.Run("wait 4", "press Action", "wait 1.5", "press Action", "wait 1.05", "show", "wait 0.3", "show").Split("screen PlayArea");
+            var x = parts.Skip(1).Select(p => Regex.Matches(p, @"Clouds/NormalCloud\(Clone\) \((-?\d+),").Select(m => int.Parse(m.Groups[1].Value)).ToArray()).ToArray();
+            Assert.Equal(5, x[0].Length);
+            Assert.All(x[0], v => Assert.InRange(v, -100, 0));
+            Assert.All(x[0].Zip(x[1]), p => Assert.True(p.Second > p.First));
         }
     }
 }

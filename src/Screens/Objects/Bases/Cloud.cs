@@ -45,8 +45,8 @@ namespace Assets.Scripts.Screens.Objects.Bases {
         }
 
         /// <summary>
-        /// The delay is read when the cloud control task is built. It has to be set before the
-        /// cloud first activates.
+        /// The delay is read at the start of each trip of the cloud control task. It has to be set
+        /// before the cloud first activates.
         /// </summary>
         public void SetupSpawnable(float initialDelay) {
             InitialDelay = initialDelay;
