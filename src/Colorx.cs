@@ -17,8 +17,8 @@ public static class Colorx {
     //set hue. takes 0 - 360
     //DOESN'T CHANGE THE ORIGINAL COLOR
     public static void H(this Color c, int hue0to360, ref Color thisColor){
-        // Reads c and writes only thisColor. For example, a hue of 180 becomes 0.5.
-        HSBColor hsb = HSBColor.FromColor(c);
+        // Like the other setters, reads and writes only thisColor. For example, a hue of 180 becomes 0.5.
+        HSBColor hsb = HSBColor.FromColor(thisColor);
 
         hsb.h = hue0to360 / 360f;
         thisColor = HSBColor.ToColor(hsb);

@@ -13,6 +13,7 @@ public sealed class NormalMoon : MonoBehaviourBase
     {
       Debug.LogError("This script should only be in objects whose names contain NormalStar", gameObject);
       Destroy(this);
+      return;
     }
 
     // Random.Range with int arguments excludes the upper bound, so the duration is always 1 second

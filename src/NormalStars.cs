@@ -23,6 +23,7 @@ public sealed class NormalStars : MonoBehaviourBase
     {
       Debug.LogError("This script should only be in objects whose names contain NormalStar", gameObject);
       Destroy(this);
+      return;
     }
 
     RussianRoulette();

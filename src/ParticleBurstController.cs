@@ -53,8 +53,8 @@ namespace Assets.Scripts
 
         public void BurstAt(GameObject senderObject, Vector3 burstPosition)
         {
-            // The check uses the number of idle bursts in the pool, not the number of active ones.
-            if (BurstPool.Count > maxBursts)
+            // Each active burst has its sender in the list, so this caps the active bursts.
+            if (currentlyActiveSenderList.Count >= maxBursts)
             {
                 return;
             }

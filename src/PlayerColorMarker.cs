@@ -45,11 +45,10 @@ namespace Assets.Scripts
         [SuppressMessage("ReSharper", "SuggestVarOrType_SimpleTypes")]
         private void Awake()
         {
-            // Substring test on the joined valid names, so fragments such as "Red" or
-            // "PlayerRedPlayer" also pass.
+            // The name must be "Player" and one PlayerColor member, as Playercolor reads it.
             bool isCorrectlyNamed =
-                    "PlayerPurplePlayerYellowPlayerGreenPlayerRedPlayerOrangePlayerBlue".Contains(
-                            name);
+                    name.StartsWith("Player")
+                    && Enum.IsDefined(typeof(PlayerColor), name.Substring(6));
 
             if (!isCorrectlyNamed)
             {
