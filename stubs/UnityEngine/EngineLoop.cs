@@ -306,7 +306,7 @@ namespace UnityEngine
             }
             c.isDestroyed = true;
             c.go.components.Remove(c);
-            Routines.RemoveAll(r => r.owner == c);
+            StopCoroutines(c);
         }
 
         #endregion
@@ -411,7 +411,7 @@ namespace UnityEngine
             return r.handle;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner) { Routines.RemoveAll(r => r.owner == owner); }
+        internal static void StopCoroutines(Component owner) { Routines.RemoveAll(r => r.owner == owner); }
 
         // Runs the routine to its next yield and notes what it waits for.
         private static void Advance(Routine r)
