@@ -14,7 +14,7 @@ namespace Assets.Scripts.Player.Anchors
     [UsedImplicitly]
     public sealed class PlayerLowerRightAnchor : PlayerAnchorBase
     {
-        private static int playerLowerLeftAnchorCount;
+        private static int playerLowerRightAnchorCount;
 
         private Anchors anchor;
 
@@ -29,13 +29,13 @@ namespace Assets.Scripts.Player.Anchors
             base.MBBAwake();
 
             anchor = Anchors.LowerRight;
-            // This counter is separate from the lower-left anchor's counter despite its name. It
-            // is static and never decreases, so recreated anchors count as extras.
-            playerLowerLeftAnchorCount++;
+            // This counter is separate from the lower-left anchor's counter. It is static and
+            // never decreases, so recreated anchors count as extras.
+            playerLowerRightAnchorCount++;
 
-            if (playerLowerLeftAnchorCount > 1 && DebugSwitches.LevelAllows(DebugLevel.Error))
+            if (playerLowerRightAnchorCount > 1 && DebugSwitches.LevelAllows(DebugLevel.Error))
             {
-                Debug.LogError("TOO MANY " + this.GetType() + "! FOUND " + playerLowerLeftAnchorCount);
+                Debug.LogError("TOO MANY " + this.GetType() + "! FOUND " + playerLowerRightAnchorCount);
             }
         }
     }
