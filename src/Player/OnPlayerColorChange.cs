@@ -5,9 +5,9 @@ namespace Assets.Scripts.Player
 {
     public sealed class OnPlayerColorChange : GameEventBase
     {
-        public OnPlayerColorChange(PlayerHealth manaBar)
+        public OnPlayerColorChange(PlayerHealth sender)
         {
-            Sender = manaBar;
+            Sender = sender;
         }
 
         /// <summary>

@@ -8,9 +8,9 @@ namespace Assets.Scripts.Player
         /// <summary>
         /// Set ManaPercentageRemaining after construction; it starts at 0.
         /// </summary>
-        public OnPlayerManaChange(PlayerMana manaBar)
+        public OnPlayerManaChange(PlayerMana sender)
         {
-            Sender = manaBar;
+            Sender = sender;
         }
 
         /// <summary>
