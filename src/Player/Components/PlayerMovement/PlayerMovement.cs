@@ -21,7 +21,7 @@ namespace Assets.Scripts.Player.Components.PlayerMovement
     /// </summary>
     public sealed class PlayerMovement : PlayerComponentBase
     {
-        private const float Padding = 1;
+        private const float Padding = PlayerDefaults.PlayerMovementPadding;
 
         [UsedImplicitly, SerializeField] private bool debugMode;
 
@@ -86,10 +86,10 @@ namespace Assets.Scripts.Player.Components.PlayerMovement
 
             // When the Error debug level is on, a width other than 114 is logged but still used,
             // so every bound is computed from whatever the anchors give.
-            if (DebugSwitches.LevelAllows(DebugLevel.Error) && !Mathf.Approximately(calculatedInitialSize, 114f))
+            if (DebugSwitches.LevelAllows(DebugLevel.Error) && !Mathf.Approximately(calculatedInitialSize, PlayerDefaults.InitialSize))
             {
                 Debug.LogError(string.Format("The calculated player initial size of {0} did not match the one in the constants {1}. Check the player anchors positions.",
-                    calculatedInitialSize, 114f));
+                    calculatedInitialSize, PlayerDefaults.InitialSize));
             }
 
             return calculatedInitialSize;
