@@ -50,9 +50,7 @@ namespace Assets.Scripts.Player
         {
             float lowerLeftXPos = e.Sender.Player.LowerLeftAnchor.transform.position.x;
             float lowerRightXPos = e.Sender.Player.LowerRightAnchor.transform.position.x;
-            float currentPlayerSize = Mathf.Abs( lowerLeftXPos - lowerRightXPos );
-            
-            this.currentPlayerSize = currentPlayerSize;
+            currentPlayerSize = Mathf.Abs( lowerLeftXPos - lowerRightXPos );
         }
 
         private void OnPlayerManaChange( OnPlayerManaChange e )
