@@ -36,8 +36,7 @@ namespace Assets.Scripts.Player.Components.Bases
 				return;
 			}
 
-			var str = string.Format("The object {0} is not tagged player. PlayerComponents can only be in attached to the Player GameObject. This component will now be destroyed.", name);
-			Debug.LogError(str, gameObject);
+			Debug.LogError(string.Format("The object {0} is not tagged player. PlayerComponents can only be in attached to the Player GameObject. This component will now be destroyed.", name), gameObject);
 		}
 
 		/// <summary>
