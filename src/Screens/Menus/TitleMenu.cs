@@ -14,7 +14,7 @@ namespace Assets.Scripts.Screens.Menus {
 	public sealed class TitleMenu : MenuBase<TitleMenuItem> {
 		private bool isWebPlayer;
 		/// <summary>
-		/// This must match Quit's place in MenuItems. Nothing else on this menu uses quitIndex.
+		/// This must match Quit's place in MenuItems.
 		/// </summary>
 		private int quitIndex = 3;
 
@@ -49,7 +49,7 @@ namespace Assets.Scripts.Screens.Menus {
 			// setup stops before adding the Quit action.
 			if(isWebPlayer) return;
 			
-			MenuItems[3].AddAction(MenuItemState.Active, Application.Quit);
+			MenuItems[quitIndex].AddAction(MenuItemState.Active, Application.Quit);
 		}
 
 		protected override void SetupCommonActions() {
