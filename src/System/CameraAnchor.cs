@@ -79,11 +79,11 @@ namespace Assets.Scripts.System
         {
             capsuleCol.isTrigger = true;
             capsuleCol.center = Vectors.CameraAnchorsCapsuleCollidersCenter;
-            capsuleCol.radius = 66f;
-            capsuleCol.height = 750;
+            capsuleCol.radius = SizesAndOffsets.CameraAnchorsCapsuleCollidersRadius;
+            capsuleCol.height = SizesAndOffsets.CameraAnchorsCapsuleCollidersHeight;
             // Direction 2 lays the capsule along the Z axis, so the 750 height runs in depth
             // rather than across the screen.
-            capsuleCol.direction = 2;
+            capsuleCol.direction = SizesAndOffsets.CameraAnchorsCapsuleCollidersDirection;
         }
     }
 }
