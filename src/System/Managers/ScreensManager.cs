@@ -33,7 +33,7 @@ namespace Assets.Scripts.System.Managers {
         /// in the scene.
         /// </summary>
         public GameScreenBase GetScreen(ScreenType screenType) { return screenTypeToGameScreen[(int) screenType]; }
-        public void GoToScreen(ScreenType screenType) { GoToScreen(screenType, 1f); }
+        public void GoToScreen(ScreenType screenType) { GoToScreen(screenType, Defaults.DefaultScreenTransitionTime); }
         public void GoToScreenTakingThisLong(ScreenType screenType, float duration) { GoToScreen(screenType, duration); }
         /// <summary>
         /// Passes -1 as the duration, so the transitioner's handling of a negative value decides
