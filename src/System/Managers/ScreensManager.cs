@@ -90,14 +90,14 @@ namespace Assets.Scripts.System.Managers {
         private List<GameScreenBase> GameScreens { get; set; }
         #endregion
 
-        private void GoToScreen(ScreenType screenType, float speed) {
+        private void GoToScreen(ScreenType screenType, float duration) {
             transitionQueue.Stop();
 
             if (DebugSwitches.LevelAllows(DebugLevel.Info)) {
                 Debug.LogWarning("going from " + currentScreen.ScreenType + " to " + screenType, gameObject);
                 Debug.LogError    ("will now ask for a camera transition", gameObject);
             }
-            camerasTransitioner.TransitionCamerasToScreen(GetScreen(screenType), speed);
+            camerasTransitioner.TransitionCamerasToScreen(GetScreen(screenType), duration);
             // The condition is polled once per frame by TaskManager. The event is raised only
             // after the transitioner reports that it has finished.
             transitionQueue = TaskManager.TaskManager.WaitUntil(camerasTransitioner.CameraTransitionHasFinished).Then(() => {
