@@ -46,7 +46,7 @@ namespace Assets.Scripts.System.ThirdParty
             LoadPriority = 10;
 
             // Counts every enabled object of the concrete type, including this one. Destroy(this)
-            // removes only the component, while the check at 1008 destroys the whole object.
+            // removes only the component, while DoBeforeSSWakeUp destroys the whole object.
             if (FindObjectsOfType(GetType()).Length > 1)
             {
                 Debug.LogError("more than one "
