@@ -41,9 +41,9 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
         {
             bool parseRichText = false;
 
-            // Measurement goes through the TextMesh only when ignoreTextMesh is true, which is
+            // Measurement goes through the TextMesh only when useTextMesh is true, which is
             // when a mesh was passed.
-            bool ignoreTextMesh = textMesh != null;
+            bool useTextMesh = textMesh != null;
             bool tagCheck = false;
             bool parsingBoldText = false;
             TextSizeWhenRenderedInTextMesh ts = null;
@@ -54,7 +54,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
             int currLine = 0;
             float spaceSize = 0f;
 
-            if (ignoreTextMesh)
+            if (useTextMesh)
             {
                 parseRichText = textMesh.richText;
                 ts = new TextSizeWhenRenderedInTextMesh(textMesh);
