@@ -51,7 +51,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
             string finalString = string.Empty;
             string currWordBuffer = string.Empty;
             string currLineBuffer = string.Empty;
-            int currLine = 0;
+            int currCharIndex = 0;
             float spaceSize = 0f;
 
             if (useTextMesh)
@@ -75,10 +75,10 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                 }
             }
 
-            // currLine indexes characters of stringToWrap.
-            while (currLine < stringToWrap.Length)
+            // currCharIndex indexes characters of stringToWrap.
+            while (currCharIndex < stringToWrap.Length)
             {
-                char currChar = stringToWrap[currLine];
+                char currChar = stringToWrap[currCharIndex];
                 // The character is appended before the tag check, so tags stay in the output and
                 // in the measured word.
                 currWordBuffer += currChar;
@@ -86,7 +86,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                 {
                     // The last character is never treated as part of a tag, so it always reaches
                     // the space check.
-                    if (currLine < stringToWrap.Length - 1)
+                    if (currCharIndex < stringToWrap.Length - 1)
                     {
                         if (currChar == '<')
                         {
@@ -101,7 +101,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                             }
                             // Tag characters skip the space check, so a space inside a tag never
                             // breaks the line.
-                            currLine++;
+                            currCharIndex++;
                             continue;
                         }
                     }
@@ -139,7 +139,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                         currWordBuffer = string.Empty;
                     }
                 }
-                currLine++;
+                currCharIndex++;
             }
             string lastLineOfText;
             // The tail, meaning the current line plus a last word with no trailing space, gets the
