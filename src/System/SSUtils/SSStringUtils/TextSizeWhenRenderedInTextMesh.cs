@@ -70,7 +70,6 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
 
         public float GetApproximateTextWidth(string s, bool textIsBold = false)
         {
-            const bool b = true;
             float width = 0;
             var chars = s.ToCharArray();
             string oldText = textMesh.text;
@@ -92,7 +91,7 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                     }
                 }
             }
-            else if (parsingBoldText == b)
+            else if (parsingBoldText == true)
             {
                 foreach (char c in chars)
                 {
