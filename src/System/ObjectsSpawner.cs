@@ -184,10 +184,10 @@ namespace Assets.Scripts.System {
         /// before a new one is instantiated.
         /// </summary>
         private T InstantiateRandomObject() {
-            int randomRotation = UnityEngine.Random.Range(0, totalObjectTypes);
-            T o = pools[randomRotation].Count > 0
-                ? pools[randomRotation].Dequeue()
-                : ((GameObject)Instantiate(objects[randomRotation])).GetComponent<T>();
+            int randomIndex = UnityEngine.Random.Range(0, totalObjectTypes);
+            T o = pools[randomIndex].Count > 0
+                ? pools[randomIndex].Dequeue()
+                : ((GameObject)Instantiate(objects[randomIndex])).GetComponent<T>();
 
             // The setup flags stop setup from running again on reused objects.
             if (!o.SpawnableWasSetup) {
@@ -196,7 +196,7 @@ namespace Assets.Scripts.System {
 
             if (!o.PoolableWasSetup) {
                 // The object is bound to the pool it came from, so Repool returns it there.
-                o.SetupPoolable(Repool, pools[randomRotation]);
+                o.SetupPoolable(Repool, pools[randomIndex]);
             }
             return o;
         }
