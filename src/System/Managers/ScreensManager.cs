@@ -33,7 +33,7 @@ namespace Assets.Scripts.System.Managers {
         /// in the scene.
         /// </summary>
         public GameScreenBase GetScreen(ScreenType screenType) { return screenTypeToGameScreen[(int) screenType]; }
-        public void GoToScreen(ScreenType screenType) { GoToScreen(screenType, 1f); }
+        public void GoToScreen(ScreenType screenType) { GoToScreen(screenType, Defaults.DefaultScreenTransitionTime); }
         public void GoToScreenTakingThisLong(ScreenType screenType, float duration) { GoToScreen(screenType, duration); }
         /// <summary>
         /// Passes -1 as the duration, so the transitioner's handling of a negative value decides
@@ -90,14 +90,14 @@ namespace Assets.Scripts.System.Managers {
         private List<GameScreenBase> GameScreens { get; set; }
         #endregion
 
-        private void GoToScreen(ScreenType screenType, float speed) {
+        private void GoToScreen(ScreenType screenType, float duration) {
             transitionQueue.Stop();
 
             if (DebugSwitches.LevelAllows(DebugLevel.Info)) {
                 Debug.LogWarning("going from " + currentScreen.ScreenType + " to " + screenType, gameObject);
                 Debug.LogError    ("will now ask for a camera transition", gameObject);
             }
-            camerasTransitioner.TransitionCamerasToScreen(GetScreen(screenType), speed);
+            camerasTransitioner.TransitionCamerasToScreen(GetScreen(screenType), duration);
             // The condition is polled once per frame by TaskManager. The event is raised only
             // after the transitioner reports that it has finished.
             transitionQueue = TaskManager.TaskManager.WaitUntil(camerasTransitioner.CameraTransitionHasFinished).Then(() => {
