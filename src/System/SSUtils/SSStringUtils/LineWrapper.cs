@@ -75,7 +75,6 @@ namespace Assets.Scripts.System.SSUtils.SSStringUtils
                 }
             }
 
-            // currCharIndex indexes characters of stringToWrap.
             while (currCharIndex < stringToWrap.Length)
             {
                 char currChar = stringToWrap[currCharIndex];
